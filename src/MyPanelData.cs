@@ -1,0 +1,7 @@
+/// <summary>
+/// When isOne is true, MyPanel moves its withdraw button under the pointing hand.
+/// </summary>
+public class MyPanelData : BaseUIData
+{
+    public bool isOne;
+}
