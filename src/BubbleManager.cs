@@ -57,7 +57,7 @@ public class BubbleManager : MonoBehaviour
         delayTime = 5;
         // The first bubble of the day waits 14 s and later ones wait 5 s. The count rises only
         // after the wait, and the caller does not wait for this.
-        await Task.Delay(System.TimeSpan.FromSeconds(DayGetNum == 0 ? 14 : delayTime));
+        await System.Threading.Tasks.Task.Delay(System.TimeSpan.FromSeconds(DayGetNum == 0 ? 14 : delayTime));
         DayGetNum += 1;
         Debug.LogWarning("出现气泡");
         GameObject bubble = new GameObject();

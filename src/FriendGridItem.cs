@@ -17,7 +17,7 @@ public class FriendGridItem : GridItem
         checked_image.gameObject.SetActive(false);
     }
 
-    public override async Task GetAward()
+    public override async System.Threading.Tasks.Task GetAward()
     {
         base.GetAward();
         if (this.bindGridItemEnum == GridItemEnum.Null)
@@ -27,7 +27,7 @@ public class FriendGridItem : GridItem
 
         checked_image.gameObject.SetActive(true);
         //发放奖励
-        await Task.Delay(System.TimeSpan.FromSeconds(1.4f));
+        await System.Threading.Tasks.Task.Delay(System.TimeSpan.FromSeconds(1.4f));
         if (this.bindGridItemEnum != GridItemEnum.Redpacket)
         {
             Debug.Log(this.bindGridItemEnum);

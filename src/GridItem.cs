@@ -34,7 +34,7 @@ public class GridItem : MonoBehaviour
     /// <summary>
     /// Only logs the collected kind. Subclasses hand out the reward.
     /// </summary>
-    public virtual async Task GetAward()
+    public virtual async System.Threading.Tasks.Task GetAward()
     {
 
         if (this.bindGridItemEnum == GridItemEnum.Null)

@@ -24,7 +24,7 @@ public class HomeGridItem : GridItem
     }
 
 
-    public async override Task GetAward()
+    public async override System.Threading.Tasks.Task GetAward()
     {
         base.GetAward();
         if (this.bindGridItemEnum == GridItemEnum.Null)

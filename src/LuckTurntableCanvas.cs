@@ -6,13 +6,13 @@ public class LuckTurntableCanvas : BaseUI
     public override string UIPrefabName { get; }
     public override string UIDescribe { get; }
     /// <summary>
-    /// Opening the wheel shows an interstitial flagged for the wheel and marks the player as off
-    /// the home screen.
+    /// Opening the wheel asks for an interstitial with a banner after it (or instead of it) and
+    /// marks the player as off the home screen.
     /// </summary>
     public override void Open(BaseUIData data = null)
     {
         base.Open(data);
-        AdManager.Get.ShowInterstitialAd(showSkipButton: false, isOnHomeMainPlane: false, isLuckTurntable: true);
+        AdManager.Get.ShowInterstitialAd(false, false, true);
         AdManager.Get.SetOnHome(false);
     }
     /// <summary>

@@ -58,7 +58,7 @@ public class OpenHbPanel : BaseUI
             fristFakeHbAward = fakehb;
             // The cast drops the fractional part of the eCPM.
             UserAdData.first_ecpm = (int)fristEcpm;
-            OrderDataConfig.InitOrderData();
+            OrderDataConfig.InitOrderData(null);
             IsCanOpen = true;
         });
         open.onClick.AddListener(() =>
@@ -78,7 +78,7 @@ public class OpenHbPanel : BaseUI
             // The guide is marked finished and saved before the server is told.
             GameDataManager.Get.GameDataModel.IsFinishGuide = true;
             JsonTool.Save(GameDataManager.Get.GameDataModel);
-            HttpTool.Get.UpGuidin();
+            HttpTool.Get.UpGuidin(1);
         });
     }
 

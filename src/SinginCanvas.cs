@@ -4,6 +4,8 @@ using UnityEngine.UI;
 public class SinginCanvas : BaseUI
 {
     public Button back;
+    public override string UIPrefabName => "SinginCanvas";
+    public override string UIDescribe => "签到界面";
 
     public override void Init()
     {

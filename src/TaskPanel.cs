@@ -9,6 +9,8 @@ public class TaskPanel : BaseUI
     public Transform parent;
     public Transform everyParent;
     public Button back;
+    public override string UIPrefabName => "TaskPanel";
+    public override string UIDescribe => "任务界面";
     public GameObject lineTotip;
     public GameObject evertTotip;
     bool isopen;

@@ -4,6 +4,8 @@ using UnityEngine.UI;
 public class TooltipPanel : BaseUI
 {
     public Text tooltipText;
+    public override string UIPrefabName => "TooltipPanel";
+    public override string UIDescribe => "提示弹窗";
     public Button QuerenButton;
     bool IsKUAISHOU;
 

@@ -42,6 +42,8 @@ public class WithdrawPanel : BaseUI
 
     public Button play;
     public Button back;
+    public override string UIPrefabName => "WithdrawPanel";
+    public override string UIDescribe => "提现界面";
     public Button record;
 
     public Slider Slider;

@@ -1,0 +1,7 @@
+/// <summary>
+/// 可加载的广告
+/// </summary>
+public interface IAdLoad
+{
+    void loadAd();
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 信息流的展示位置
+/// </summary>
+public enum NativeShowEnum
+{
+    Center,
+    CenterLarge,
+    CenterFull,
+}
