@@ -38,7 +38,7 @@ public sealed class GameHost : IDisposable
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        string dll = Path.Combine(AppContext.BaseDirectory, "GameServer", "GameServer.dll");
+        string dll = Path.Combine(AppContext.BaseDirectory, "server", "GameServer.dll");
         var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
         info.ArgumentList.Add(dll);
         info.ArgumentList.Add(port.ToString());

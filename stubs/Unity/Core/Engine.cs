@@ -45,6 +45,7 @@ namespace UnityEngine
             Resources.Reset();
             Debug.unityLogger.logEnabled = true;
             Application.persistentDataPath = persistentDataPath;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(MainThread);
             PlayerPrefs.Load();
         }
 
@@ -58,6 +59,7 @@ namespace UnityEngine
         /// <summary>One frame: clock, Start, Update, coroutines, LateUpdate, scene loads, destroys.</summary>
         public static void Step(float dt = 0.1f)
         {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(MainThread);
             frameCount++;
             deltaTime = dt * Time.timeScale;
             time += deltaTime;
@@ -72,6 +74,7 @@ namespace UnityEngine
                     mb.StartCoroutine(routine);
             }
             RunAll("Update");
+            MainThread.RunPosted();
             foreach (Coroutine co in coroutines.ToArray())
             {
                 if (co.done || co.yieldedFrame >= frameCount) continue;
@@ -94,6 +97,34 @@ namespace UnityEngine
                 if (!d.Key.destroyed) DestroyNow(d.Key);
             }
             SceneManager.LoadPending();
+        }
+
+        /// <summary>As Unity's, `await` continuations come back to the player loop and run in Update's place.</summary>
+        private static readonly MainThreadContext MainThread = new MainThreadContext();
+
+        private sealed class MainThreadContext : System.Threading.SynchronizationContext
+        {
+            private readonly Queue<(System.Threading.SendOrPostCallback, object)> posted = new Queue<(System.Threading.SendOrPostCallback, object)>();
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state)
+            {
+                lock (posted) posted.Enqueue((d, state));
+            }
+
+            internal void RunPosted()
+            {
+                while (true)
+                {
+                    (System.Threading.SendOrPostCallback d, object state) item;
+                    lock (posted)
+                    {
+                        if (posted.Count == 0) return;
+                        item = posted.Dequeue();
+                    }
+                    try { item.Item1(item.Item2); }
+                    catch (Exception e) { Console.Error.WriteLine("[Engine] exception in await continuation: " + e); }
+                }
+            }
         }
 
         private static void RunAll(string name)
