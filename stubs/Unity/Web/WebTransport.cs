@@ -90,6 +90,10 @@ namespace UnityEngine.Networking
             {
                 reply.transportError = e is OperationCanceledException ? "Request timeout" : "Cannot connect to destination host";
             }
+            catch (Exception e) when (e is InvalidOperationException || e is UriFormatException || e is ArgumentException)
+            {
+                reply.transportError = "Malformed URL";
+            }
             return reply;
         }
 
