@@ -40,6 +40,7 @@ public static class Program
                 Console.WriteLine("error: " + e.Message);
             }
             Console.WriteLine("ok");
+            if (Engine.HasQuit) return;
         }
     }
 }

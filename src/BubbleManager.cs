@@ -40,8 +40,8 @@ public class BubbleManager : MonoBehaviour
     /// </summary>
    public async void Generate()
     {
-        // Stops generating once the day's count passes the daily maximum.
-        if (DayGetNum> GameDataManager.Get.BubbleEveryDayMaxNum)
+        // Stops generating once the day's count reaches the daily maximum.
+        if (DayGetNum>= GameDataManager.Get.BubbleEveryDayMaxNum)
         {
             return;
         }

@@ -100,7 +100,9 @@ public class GameManager :MonoBehaviour
         
         // The button shows only when JudgeInstall is false and LevelGrade is at least 7.
         UnityDoDesSingle<UIManager>.Get.GetPanel<HomeMainPlane>().mijiBut.gameObject.SetActive(!JudgeInstall()&&UnityDoDesSingle<GameDataManager>.Get.GameDataModel.LevelGrade >=7);
-
+        // The timed job's loop runs here, so its progress and the home red dot go on while the panel is closed.
+        goworkPanle = UnityDoDesSingle<UIManager>.Get.GetPanel<GoWorkPanle>();
+        StartCoroutine(goworkPanle.UpdateGame());
 
 
         //15秒发送开审思学接口和apk信息接口

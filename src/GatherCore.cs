@@ -321,7 +321,7 @@ public class GatherCore : CoreBase
     {
         GameCoreDataModel.GatherDataModel.gridItemEnums = null;
         CurrWavenumber += 1;
-        GameCoreDataModel.NextHatchTime = (int)GatherConfigModel.GatherConfig[CurrWavenumber - 1].CreateTime * 60;
+        GameCoreDataModel.NextHatchTime = (int)(GatherConfigModel.GatherConfig[CurrWavenumber - 1].CreateTime * 60);
         UploadingUpData();
         StartPlay();
     }

@@ -23,6 +23,8 @@ public class GetGratherPanel : BaseUI
         {
             UnityDoDesSingle<UIManager>.Get.HideUI<GetGratherPanel>();
             UnityDoDesSingle<GameDataManager>.Get.AddGlod(gold);
+            UnityDoDesSingle<GuidanceManager>.Get.NextGuid();
+            UnityDoDesSingle<GuidanceManager>.Get.StartGuid();
         });
     }
 
@@ -33,5 +35,7 @@ public class GetGratherPanel : BaseUI
         gold = gridItemEnum == GridItemEnum.Rolden ? GatherPrice.GetRoldenPrice() : GatherPrice.GetGreenPrice();
         icon_image.sprite = gridEumSprites[(int)gridItemEnum - 1];
         num_text.text = gold.ToString();
+        // 引导中: HomeGridItem 已走到下一步, 这里显示它 (领取按钮)
+        UnityDoDesSingle<GuidanceManager>.Get.StartGuid();
     }
 }

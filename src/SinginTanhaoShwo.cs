@@ -30,17 +30,12 @@ void Update()
         //判断在线
         for (int i = 3; i >= 0; i--)
         {
-            // Thresholds mirror IDOnLineAwardScript. Any reached tier rewrites the badge state set
-            // above.
+            // Thresholds mirror IDOnLineAwardScript. A reached, unclaimed tier also shows the badge.
             if (IDoRTime(i+1) <= WEBTimeManagerScript.CurrentOnLineTime)
             {
                 if (i+1 > OnLineTimeManagerScript.OnLineGetAwardCount)
                 {
                     tanhao.SetActive(true);
-                }
-                else
-                {
-                    tanhao.SetActive(false);
                 }
             }
         }

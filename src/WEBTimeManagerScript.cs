@@ -179,7 +179,7 @@ public class WEBTimeManagerScript : MonoBehaviour
 
     /// <summary>
     /// On a new day, clears online time and award count, reinitialises daily data and moves the
-    /// baseline to now. The main view is redrawn only if it is already shown.
+    /// baseline and this session's start to now. The main view is redrawn only if it is already shown.
     /// </summary>
     public void IsTwoDay()
     {
@@ -187,6 +187,7 @@ public class WEBTimeManagerScript : MonoBehaviour
         {
             CurrentOnLineTime = 0;
             LastUpLineTimerOnLine = 0;
+            startTimer_BeiJing = CurrentTime;
             OnLineTimeManagerScript.OnLineGetAwardCount = 0;
             UnityDoDesSingle<GameDataManager>.Get.EveryDataInitialization();
             LastOnLineTime = CurrentTime;

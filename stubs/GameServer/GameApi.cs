@@ -49,8 +49,9 @@ public class GameApi
         public string Token;
         public string Aid;
         public DateTimeOffset Created;
-        /// <summary>What WXSetHBMoneyUp saved. A new user starts unverified for the real-name check.</summary>
-        public JsonObject GameData = new JsonObject { ["CertStatus"] = "2" };
+        /// <summary>What WXSetHBMoneyUp saved. A new user starts unverified for the real-name check and with a
+        /// blank egg order (OrderControl.InitCoreModel reads blank as a new player).</summary>
+        public JsonObject GameData = new JsonObject { ["CertStatus"] = "2", ["OrderDataConfig"] = "" };
         public int RemainPacket, RemainFakePacket, RewardTotalCount, RewardTodayCount, FirstEcpm;
         public DateTime Today;
         public bool InitAwardGiven;

@@ -65,6 +65,28 @@ public sealed class GameHost : IDisposable
         Engine.Wait(seconds);
     }
 
+    /// <summary>
+    /// A signed-in player on the home screen: a new device logs in with WeChat, then the game
+    /// starts again on the same save and the player passes the real-name check.
+    /// </summary>
+    public void SignIn()
+    {
+        Start();
+        const string login = "UIRoot/Default/WXLoginPlane(Clone)/";
+        if (Engine.Find(login + "go/toggle").activeInHierarchy) Engine.Tap(login + "go/toggle");
+        Engine.Tap(login + "login_button");
+        Engine.Wait(1);
+        Engine.Reset(DataPath);
+        Start();
+        const string check = "UIRoot/Default/AddictionPreventionPanel(Clone)/";
+        Engine.Type(check + "main/name", "张三");
+        Engine.Type(check + "main/code", "11010519491231002X");
+        Engine.Tap(check + "main/gou");
+        Engine.Tap(check + "main/queren");
+        Engine.Tap(check + "win/Guan");
+        Engine.Wait(1);
+    }
+
     public void Dispose()
     {
         Engine.Reset(DataPath);

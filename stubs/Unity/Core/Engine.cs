@@ -38,6 +38,7 @@ namespace UnityEngine
             pendingDestroy.Clear();
             building = 0;
             time = 0;
+            HasQuit = false;
             deltaTime = 0;
             frameCount = 0;
             Time.timeScale = 1f;
@@ -45,6 +46,7 @@ namespace UnityEngine
             Resources.Reset();
             Debug.unityLogger.logEnabled = true;
             Application.persistentDataPath = persistentDataPath;
+            MainThread = new MainThreadContext(); // continuations still pending from before the reset are dropped
             System.Threading.SynchronizationContext.SetSynchronizationContext(MainThread);
             PlayerPrefs.Load();
         }
@@ -100,7 +102,7 @@ namespace UnityEngine
         }
 
         /// <summary>As Unity's, `await` continuations come back to the player loop and run in Update's place.</summary>
-        private static readonly MainThreadContext MainThread = new MainThreadContext();
+        private static MainThreadContext MainThread = new MainThreadContext();
 
         private sealed class MainThreadContext : System.Threading.SynchronizationContext
         {
@@ -145,7 +147,7 @@ namespace UnityEngine
                 Step(0.1f);
         }
 
-        /// <summary>Clicks the Button (or flips the Toggle) at the path, then runs one frame.</summary>
+        /// <summary>Clicks the Button (or flips the Toggle, or presses and releases on the EventTrigger) at the path, then runs one frame.</summary>
         public static void Tap(string path)
         {
             GameObject go = Find(path);
@@ -153,6 +155,15 @@ namespace UnityEngine
             if (!go.activeInHierarchy) throw new InvalidOperationException("Object is inactive: " + path);
             Button button = go.GetComponent<Button>();
             Toggle toggle = go.GetComponent<Toggle>();
+            EventSystems.EventTrigger trigger = go.GetComponent<EventSystems.EventTrigger>();
+            if (button == null && toggle == null && trigger != null)
+            {
+                foreach (var type in new[] { EventSystems.EventTriggerType.PointerDown, EventSystems.EventTriggerType.PointerUp, EventSystems.EventTriggerType.PointerClick })
+                    foreach (EventSystems.EventTrigger.Entry entry in trigger.triggers.ToArray())
+                        if (entry.eventID == type) entry.callback.Invoke(new EventSystems.BaseEventData());
+                Step();
+                return;
+            }
             Selectable s = (Selectable)button ?? toggle;
             if (s == null) throw new InvalidOperationException("No Button or Toggle at " + path);
             if (!s.interactable || !s.enabled) throw new InvalidOperationException("Not interactable: " + path);
@@ -182,7 +193,22 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The active objects under every root, one path a line, indented by depth, with texts and controls.</summary>
+        /// <summary>Set when the game called Application.Quit (cleared by Reset).</summary>
+        public static bool HasQuit { get; private set; }
+
+        internal static void Quit()
+        {
+            if (HasQuit) return;
+            HasQuit = true;
+            foreach (Component c in all.ToArray())
+            {
+                if (c.destroyed || !c.awoken || !c.gameObject.inScene || !c.gameObject.activeInHierarchy) continue;
+                MethodInfo m = Method(c.GetType(), "OnApplicationQuit");
+                if (m != null) Call(c, m, new object[0]);
+            }
+        }
+
+        /// <summary>The active objects under every root, one path a line, indented by depth, with texts, pictures (sprite names) and controls.</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -203,6 +229,9 @@ namespace UnityEngine
                 {
                     case Text text:
                         sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+                        break;
+                    case Image image when image.sprite != null:
+                        sb.Append(" [image ").Append(image.sprite.name).Append(']');
                         break;
                     case Button button:
                         sb.Append(button.interactable ? " [button]" : " [button, not interactable]");

@@ -67,10 +67,11 @@ namespace UnityEngine
             Debug.Log("Application.OpenURL " + url);
         }
 
-        /// <summary>The player keeps running; the request is logged.</summary>
+        /// <summary>OnApplicationQuit on every behaviour, then the player stops (Engine.HasQuit; the example exits).</summary>
         public static void Quit()
         {
             Debug.Log("Application.Quit");
+            Engine.Quit();
         }
     }
 }

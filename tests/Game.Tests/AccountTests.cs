@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using com.example.game;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class AccountTests
+{
+    const string Login = "UIRoot/Default/WXLoginPlane(Clone)/";
+    const string Check = "UIRoot/Default/AddictionPreventionPanel(Clone)/";
+
+    static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
+
+    static string[] Tooltips() =>
+        UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.transform.parent != null && t.transform.parent.name == "Tooltip(Clone)").Select(t => t.text).ToArray();
+
+    [Fact]
+    public void CancelledWeChatLoginKeepsThePanelThenLoginStoresTokenAndHidesIt()
+    {
+        using var host = new GameHost();
+        host.Start();
+        if (Engine.Find(Login + "go/toggle").activeInHierarchy) Engine.Tap(Login + "go/toggle");
+        Ashake.UserCancels = true;
+        try { Engine.Tap(Login + "login_button"); }
+        finally { Ashake.UserCancels = false; }
+        Assert.Contains("登入已取消", Tooltips());
+        Assert.True(Engine.Find(Login).activeInHierarchy);
+        Assert.True(string.IsNullOrEmpty(Model.Token));
+
+        Engine.Tap(Login + "login_button");
+        Engine.Wait(1);
+        Assert.False(string.IsNullOrEmpty(Model.Token));
+        Assert.False(Engine.Find(Login).activeInHierarchy);
+        Assert.NotNull(UnityDoDesSingle<GameDataManager>.Get.WxIcon);
+        Assert.True(Engine.Find("UIRoot/Default/HomeMainPlane(Clone)/GatherCore/guid").activeInHierarchy);
+    }
+
+    [Fact]
+    public void RealNameCheckPassesAdultHoldsMismatchAndMinorAndQuitLeaves()
+    {
+        using var host = new GameHost();
+        host.SignIn();
+        Assert.Equal("4", AddictionPreventionSystem.CertStatus);
+        Engine.Reset(host.DataPath);
+        host.Start();
+        Assert.Null(Engine.Find(Check));
+
+        using var other = new GameHost();
+        other.Start();
+        if (Engine.Find(Login + "go/toggle").activeInHierarchy) Engine.Tap(Login + "go/toggle");
+        Engine.Tap(Login + "login_button");
+        Engine.Wait(1);
+        Engine.Reset(other.DataPath);
+        other.Start();
+        Engine.Type(Check + "main/name", "李四");
+        Engine.Type(Check + "main/code", "110105194912310021"); // check digit wrong: the ID check says no
+        Engine.Tap(Check + "main/gou");
+        Engine.Tap(Check + "main/queren");
+        Assert.Contains("输入的身份证号和姓名不匹配！", Tooltips());
+        Assert.True(Engine.Find(Check + "main").activeInHierarchy);
+        Assert.Equal("2", AddictionPreventionSystem.CertStatus);
+
+        string minor = Minor();
+        Engine.Type(Check + "main/code", minor);
+        Engine.Tap(Check + "main/queren");
+        Assert.Equal("3", AddictionPreventionSystem.CertStatus);
+        Assert.True(Engine.Find(Check + "lose").activeInHierarchy);
+        Assert.False(Engine.Find(Check + "win").activeInHierarchy);
+
+        Engine.Reset(other.DataPath);
+        other.Start();
+        Assert.True(Engine.Find(Check + "lose").activeInHierarchy);
+        Assert.False(Engine.Find(Check + "main").activeInHierarchy);
+        Engine.Tap(Check + "lose/Quit");
+        Assert.True(Engine.HasQuit);
+    }
+
+    /// <summary>A valid ID number of someone born ten years ago.</summary>
+    static string Minor()
+    {
+        string body = "110105" + (DateTime.Now.Year - 10) + "0101001";
+        int[] w = { 7, 9, 10, 5, 8, 4, 2, 1, 6, 3, 7, 9, 10, 5, 8, 4, 2 };
+        int sum = body.Select((c, i) => (c - '0') * w[i]).Sum();
+        return body + "10X98765432"[sum % 11];
+    }
+
+    [Fact]
+    public void ForcedUpdateDownloadsAndInstallsTheApk()
+    {
+        string config = Path.Combine(Path.GetTempPath(), "update-config-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(config, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "config.json"))
+            .Replace("\"needVersions\": \"\"", "\"needVersions\": \"0.9.0_1.0.0\""));
+        using var host = new GameHost(config);
+        host.Start();
+        Engine.Wait(15);
+        const string panel = "UIRoot/Default/UpdatePanel(Clone)/";
+        Assert.True(Engine.Find(panel).activeInHierarchy);
+        Assert.Equal("V0.9.0_1.0.0", Engine.Find(panel + "version").GetComponent<Text>().text);
+        int before = com.solrezo.install.Tool.InstalledApks.Count;
+        Engine.Tap(panel + "jindu");
+        Engine.Wait(0.5f);
+        Assert.Equal(before + 1, com.solrezo.install.Tool.InstalledApks.Count);
+        string apk = com.solrezo.install.Tool.InstalledApks.Last();
+        Assert.StartsWith(host.DataPath, apk);
+        Assert.True(new FileInfo(apk).Length > 0);
+        Assert.True(Engine.Find(panel + "jindu").activeInHierarchy);
+    }
+}
