@@ -917,6 +917,7 @@ public class GameManager :MonoBehaviour
     public void NextDay()
     {
         UnityDoDesSingle<GameDataManager>.Get.EveryDataInitialization();
+        UnityDoDesSingle<GameDataManager>.Get.InitView();
     }
     /// <summary>
     /// 设置注册天数

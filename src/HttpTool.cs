@@ -514,7 +514,7 @@ public class HttpTool : UnityDoDesSingle<HttpTool>
                     GameDataManager.Get.MaxAdHbMoney = 15000;
                     Debug.LogError("获取每天可获取的视频最大红包数失败---" + e);
                 }
-                if (rejson["adFeed"] != null)
+                if (rejson.ContainsKey("adFeed"))
                 {
                     // An adFeed of 1 turns the feed on; any other integer turns it off.
                     AdManager.Get.adFeed = int.Parse(rejson["adFeed"].ToString()) == 1 ? true : false;
@@ -524,7 +524,7 @@ public class HttpTool : UnityDoDesSingle<HttpTool>
                     }
                     Debug.Log(AdManager.Get.adFeed ? "开启了 右下角连点红包" : "关闭了  开启了");
                 }
-                if (rejson["adFeedNum"] != null)
+                if (rejson.ContainsKey("adFeedNum"))
                 {
                     AdManager.Get.adFeedNum = int.Parse(rejson["adFeedNum"].ToString());
                 }

@@ -152,9 +152,10 @@ public class WEBTimeManagerScript : MonoBehaviour
     }
     public  void RecordTime(string _value)
     {
-        // Stored in the device culture's DateTime.ToString form. GetTimeSqite expects the date
-        // fields first, with hour, minute and second at indexes 3 to 5.
-        CurrentTime = GMT2Local(_value).ToString();
+        // Stored in the zh-CN DateTime.ToString form whatever the device culture (a 12-hour one
+        // adds "PM"). GetTimeSqite expects the date fields first, with hour, minute and second at
+        // indexes 3 to 5.
+        CurrentTime = GMT2Local(_value).ToString("yyyy/M/d H:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         // The first time recorded in this run is the session start for online counting.
         if (count == 0)
         {

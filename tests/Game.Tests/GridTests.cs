@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using AnyThinkAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
@@ -76,9 +77,13 @@ public class GridTests
         Assert.Equal((1, 1), (Eggs(1), Eggs(2)));
         Assert.Equal(played + 2, PlayDone());
 
-        // A new process knows only the server's copy.
+        // A new process starts without the grid's statics and knows only the server's copy.
         var saved = (GridItemEnum[])Grid.Clone();
-        GatherCore.GameCoreDataModel = null;
+        foreach (var name in new[] { "gameCoreDataModel", "NeedRest", "isDailyReset", "isInitGameData" })
+        {
+            var field = typeof(GatherCore).GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
+            field.SetValue(null, field.FieldType == typeof(bool) ? false : null);
+        }
         OrderControl.OrderConfigModel = null;
         Engine.Reset(host.DataPath);
         host.Start();

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using AnyThinkAds.Api;
 using com.solrezo.x1;
+using com.test.ad.demo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -38,13 +39,16 @@ public class RewardTests
     public void VideoClaimPaysTheServersRewardSyncsHomeTicksAdvAndReportsTheAd()
     {
         using var host = new GameHost();
+        SplashAdShowTool.Shows = 0;
         host.SignIn();
+        Assert.Equal(1, SplashAdShowTool.Shows); // the splash for a returning (token) player
         TalkingDataGA.Events.Clear();
         x1Tool.Reports.Clear();
         ATSDKAPI.StandInEcpm = 50;
         try
         {
             Engine.Tap(Home + "signBut");
+            Engine.Wait(2);
             Engine.Tap(Sign + "SinginBGImage/GetSingINAwardBUT");
             Assert.Equal("最高可获得3000红包币", Text(Award + "awardNum_text"));
             Engine.Tap(Award + "getAward");
@@ -66,8 +70,9 @@ public class RewardTests
         Assert.Equal(1, TaskProgress("adv"));
         Assert.Contains(TalkingDataGA.Events, e => e.StartsWith("OnEvent report_rewardad_show"));
         Assert.Contains(x1Tool.Reports, r => r.StartsWith("SNCCShow ") && r.EndsWith(",REWARD_VIDEO"));
-        // The interstitial asked for when the panel opened, then the feed after it closed.
+        // Around the panels: the interstitial on opening, then the banner (sign-in) and the feed (award).
         Assert.Contains(x1Tool.Reports, r => r.EndsWith(",INTERSTITIAL"));
+        Assert.Contains(x1Tool.Reports, r => r.EndsWith(",BANNER"));
         Assert.Contains(x1Tool.Reports, r => r.EndsWith(",FEED"));
         Assert.Equal(1, SingManagerScript.SingInNumber);
     }

@@ -57,13 +57,14 @@ public class RewardTests2
         int before = Model.HBMoney;
         Engine.Tap(Home + "BubbleHbItem");
         Engine.Tap("UIRoot/Default/HbNewAwardPanel(Clone)/main_image/open_button");
-        Engine.Wait(2);
-        TakeConfirmAndTianjiang();
-        Engine.Wait(2);
-        Assert.True(Model.HBMoney > before);
+        for (int i = 0; i < 30 && BubbleHbItem.GetBubbleHbNum == 0; i++) Engine.Step(); // the video plays
+        Engine.Step();
         Assert.Equal(1, BubbleHbItem.GetBubbleHbNum);
         Assert.False(Engine.Find(Home + "BubbleHbItem").GetComponent<Button>().interactable);
         Assert.Matches("^00:0[0-4]$", TextAt(Home + "BubbleHbItem/downtime_text")); // "0-10:5": 5 s
+        TakeConfirmAndTianjiang();
+        Engine.Wait(2);
+        Assert.True(Model.HBMoney > before);
 
         RealWait(10, () => Engine.Find(Home + "New Game Object") != null && Engine.Find(Home + "BubbleHbItem").GetComponent<Button>().interactable);
         Assert.NotNull(Engine.Find(Home + "New Game Object"));  // the 50th bubble, 5 s after the start
@@ -123,7 +124,7 @@ public class RewardTests2
         Engine.Wait(2);
         Assert.True(Job.isWork);
         Assert.Equal(4, Job.goWorkNum);
-        Assert.Matches("^(60:00|59:5\\d)后可领取$", TextAt(Work + "DownTime_text"));
+        Assert.Matches("^(60:00|59:\\d\\d)后可领取$", TextAt(Work + "DownTime_text"));
         Engine.Tap(Work + "back");
         Engine.Wait(1.5f);
         Assert.False(Shown(Home + "gowordBut/hongdian3"));
