@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -58,9 +59,20 @@ public sealed class GameHost : IDisposable
         server = null;
     }
 
-    /// <summary>Loads the first scene and runs the player loop until main has opened.</summary>
+    /// <summary>
+    /// Loads the first scene and runs the player loop until main has opened. Each start is a new
+    /// process of the game: its static state goes back to its initial values.
+    /// </summary>
     public void Start(float seconds = 8)
     {
+        foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters || type.Name.StartsWith("<")) continue;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            if (type.TypeInitializer != null)
+                unsafe { ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())(); }
+        }
         Engine.LoadFirstScene();
         Engine.Wait(seconds);
     }

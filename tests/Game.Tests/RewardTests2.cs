@@ -67,6 +67,7 @@ public class RewardTests2
         Assert.True(Model.HBMoney > before);
 
         RealWait(10, () => Engine.Find(Home + "New Game Object") != null && Engine.Find(Home + "BubbleHbItem").GetComponent<Button>().interactable);
+        Engine.Step(); // the bubble's Start gives it its button
         Assert.NotNull(Engine.Find(Home + "New Game Object"));  // the 50th bubble, 5 s after the start
         Assert.True(Engine.Find(Home + "BubbleHbItem").GetComponent<Button>().interactable);
         Assert.Equal(50, PlayerPrefs.GetInt("DayGetNum"));
