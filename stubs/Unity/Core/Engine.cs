@@ -245,24 +245,39 @@ namespace UnityEngine
                 }
             }
             sb.Append('\n');
+            var seen = new Dictionary<string, int>();
             foreach (Transform child in t.children.ToArray())
-                Describe(child, path + "/" + child.gameObject.name, depth + 1, sb);
+            {
+                string name = child.gameObject.name;
+                seen[name] = seen.TryGetValue(name, out int k) ? k + 1 : 0;
+                Describe(child, path + "/" + name + (seen[name] > 0 ? "#" + seen[name] : ""), depth + 1, sb);
+            }
         }
 
         /// <summary>The object at the path from a root (active or not), or null.</summary>
         public static GameObject Find(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
-            path = path.Trim('/');
-            int slash = path.IndexOf('/');
-            string rootName = slash < 0 ? path : path.Substring(0, slash);
+            string[] parts = path.Trim('/').Split('/');
             foreach (GameObject root in roots.ToArray())
             {
-                if (root.name != rootName) continue;
-                if (slash < 0) return root;
-                Transform hit = root.transform.Find(path.Substring(slash + 1));
-                if (hit != null) return hit.gameObject;
+                if (root.name != parts[0]) continue;
+                Transform t = root.transform;
+                for (int i = 1; i < parts.Length && t != null; i++)
+                    t = Child(t, parts[i]);
+                if (t != null) return t.gameObject;
             }
+            return null;
+        }
+
+        /// <summary>The child named by a path segment: "Name", or "Name#k" for the k-th later sibling of that name.</summary>
+        private static Transform Child(Transform t, string segment)
+        {
+            int hash = segment.LastIndexOf('#');
+            int k = 0;
+            if (hash > 0 && int.TryParse(segment.Substring(hash + 1), out k)) segment = segment.Substring(0, hash);
+            foreach (Transform child in t.children)
+                if (child.gameObject.name == segment && k-- == 0) return child;
             return null;
         }
 
