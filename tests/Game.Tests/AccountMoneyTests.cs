@@ -223,8 +223,9 @@ public class AccountMoneyTests
         Engine.Tap(Grid + "steal_button");
         Assert.Contains("冷却中或没有可偷的能量了", Tooltips());
 
+        object cooled = typeof(FriendGridsPanel).GetField("friendModel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Engine.Find(Grid).GetComponent<FriendGridsPanel>());
         Engine.Tap(Grid + "next_button");
-        Assert.NotEqual(name, Text(Grid + "name_text"));
+        Assert.NotSame(cooled, typeof(FriendGridsPanel).GetField("friendModel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Engine.Find(Grid).GetComponent<FriendGridsPanel>()));
         Engine.Tap(Grid + "back");
         Engine.Step();
         Assert.False(first.go_button.interactable);
@@ -234,7 +235,8 @@ public class AccountMoneyTests
         host.Start();
         Engine.Tap(Menu + "TpButton");
         Engine.Step();
-        friendListItem again = Engine.Find(Friends).GetComponentsInChildren<friendListItem>().Single(r => r.name_text.text == name);
-        Assert.False(again.go_button.interactable);
+        friendListItem[] again = Engine.Find(Friends).GetComponentsInChildren<friendListItem>();
+        Assert.Single(again, r => !r.go_button.interactable); // the cooled friend still cools
+        Assert.Contains(again, r => !r.go_button.interactable && r.name_text.text == name);
     }
 }
