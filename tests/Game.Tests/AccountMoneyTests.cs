@@ -44,6 +44,17 @@ public class AccountMoneyTests
         Engine.Tap(Tasks + "back");
     }
 
+    /// <summary>Runs frames in real time until the condition holds (the game's real-time delays), at most 5 s.</summary>
+    static void RealWaitFor(System.Func<bool> done)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < 5)
+        {
+            Thread.Sleep(100);
+            Engine.Step();
+        }
+    }
+
     [Fact]
     public void VideoTaskAdvancesThenClaimThroughAwardPanelIsSavedAndClearsTheBadge()
     {
@@ -200,8 +211,7 @@ public class AccountMoneyTests
 
         Engine.Tap(Grid + "steal_button");
         Assert.Equal(12, cells.Count(c => c.item_image.enabled)); // shown until the collect ends
-        Thread.Sleep(1500);
-        Engine.Step();
+        RealWaitFor(() => cells.Count(c => c.item_image.enabled) == 11); // the collect's 1.4 s
         Assert.Equal(11, cells.Count(c => c.item_image.enabled));
         Assert.True(Engine.Find("UIRoot/Default/GetGratherPanel(Clone)").activeInHierarchy);
         Assert.Equal("1/5", Row("今日获取鸭蛋5个").toState.text);
@@ -217,8 +227,7 @@ public class AccountMoneyTests
         string name = first.name_text.text;
         Press(first.go_button);
         for (int i = 0; i < 3; i++) Engine.Tap(Grid + "steal_button");
-        Thread.Sleep(1500);
-        Engine.Step();
+        RealWaitFor(() => Engine.Find("UIRoot/Default/GetGratherPanel(Clone)")?.activeInHierarchy == true);
         Engine.Tap("UIRoot/Default/GetGratherPanel(Clone)/get_button");
         Engine.Tap(Grid + "steal_button");
         Assert.Contains("冷却中或没有可偷的能量了", Tooltips());
