@@ -1,10 +1,10 @@
 using System.Linq;
-using System.Threading;
 using AnyThinkAds.Api;
 using com.solrezo.x1;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 /// <summary>Tasks, cash-out and friends, driven through the game's own panels by a signed-in player.</summary>
 public class AccountMoneyTests
@@ -19,11 +19,6 @@ public class AccountMoneyTests
     const string Grid = "UIRoot/Default/FriendGridsPanel(Clone)/";
 
     static GameDataManager Data => UnityDoDesSingle<GameDataManager>.Get;
-
-    static string[] Tooltips() =>
-        Object.FindObjectsOfType<Text>().Where(t => t.transform.parent != null && t.transform.parent.name == "Tooltip(Clone)").Select(t => t.text).ToArray();
-
-    static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
 
     static TaskGo Row(string describe) => Object.FindObjectsOfType<TaskGo>(true).Single(t => t.describe.text == describe);
 
@@ -42,17 +37,6 @@ public class AccountMoneyTests
         Press(Row("今日看视频5次").getAward);
         Engine.Wait(1.5f);
         Engine.Tap(Tasks + "back");
-    }
-
-    /// <summary>Runs frames in real time until the condition holds (the game's real-time delays), at most 5 s.</summary>
-    static void RealWaitFor(System.Func<bool> done)
-    {
-        var watch = System.Diagnostics.Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 5)
-        {
-            Thread.Sleep(100);
-            Engine.Step();
-        }
     }
 
     [Fact]
@@ -211,7 +195,7 @@ public class AccountMoneyTests
 
         Engine.Tap(Grid + "steal_button");
         Assert.Equal(12, cells.Count(c => c.item_image.enabled)); // shown until the collect ends
-        RealWaitFor(() => cells.Count(c => c.item_image.enabled) == 11); // the collect's 1.4 s
+        RealWait(5, () => cells.Count(c => c.item_image.enabled) == 11); // the collect's 1.4 s
         Assert.Equal(11, cells.Count(c => c.item_image.enabled));
         Assert.True(Engine.Find("UIRoot/Default/GetGratherPanel(Clone)").activeInHierarchy);
         Assert.Equal("1/5", Row("今日获取鸭蛋5个").toState.text);
@@ -227,7 +211,7 @@ public class AccountMoneyTests
         string name = first.name_text.text;
         Press(first.go_button);
         for (int i = 0; i < 3; i++) Engine.Tap(Grid + "steal_button");
-        RealWaitFor(() => Engine.Find("UIRoot/Default/GetGratherPanel(Clone)")?.activeInHierarchy == true);
+        RealWait(5, () => Engine.Find("UIRoot/Default/GetGratherPanel(Clone)")?.activeInHierarchy == true);
         Engine.Tap("UIRoot/Default/GetGratherPanel(Clone)/get_button");
         Engine.Tap(Grid + "steal_button");
         Assert.Contains("冷却中或没有可偷的能量了", Tooltips());

@@ -5,6 +5,7 @@ using com.example.game;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class AccountTests
 {
@@ -12,9 +13,6 @@ public class AccountTests
     const string Check = "UIRoot/Default/AddictionPreventionPanel(Clone)/";
 
     static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
-
-    static string[] Tooltips() =>
-        UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.transform.parent != null && t.transform.parent.name == "Tooltip(Clone)").Select(t => t.text).ToArray();
 
     [Fact]
     public void CancelledWeChatLoginKeepsThePanelThenLoginStoresTokenAndHidesIt()
@@ -89,10 +87,7 @@ public class AccountTests
     [Fact]
     public void ForcedUpdateDownloadsAndInstallsTheApk()
     {
-        string config = Path.Combine(Path.GetTempPath(), "update-config-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(config, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "config.json"))
-            .Replace("\"needVersions\": \"\"", "\"needVersions\": \"0.9.0_1.0.0\""));
-        using var host = new GameHost(config);
+        using var host = new GameHost(Config(new System.Text.Json.Nodes.JsonObject { ["needVersions"] = "0.9.0_1.0.0" }));
         host.Start();
         Engine.Wait(15);
         const string panel = "UIRoot/Default/UpdatePanel(Clone)/";

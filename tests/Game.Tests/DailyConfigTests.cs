@@ -1,22 +1,16 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Text.Json;
 using System.Text.Json.Nodes;
-using LitJson;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 /// <summary>The daily reset, the remote config and the analytics.</summary>
-public class DailyConfigTests : IDisposable
+public class DailyConfigTests
 {
     const string Home = "UIRoot/Default/HomeMainPlane(Clone)/";
-    static string DefaultConfig => Path.Combine(AppContext.BaseDirectory, "server", "config.json");
 
     /// <summary>
     /// A second server stand-in whose clock is shifted (GAME_SERVER_TIME_OFFSET_HOURS); while it
@@ -28,18 +22,8 @@ public class DailyConfigTests : IDisposable
 
         public ShiftedClock(double hours)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-            info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "server", "GameServer.dll"));
-            info.ArgumentList.Add(port.ToString());
-            info.Environment["GAME_SERVER_TIME_OFFSET_HOURS"] = hours.ToString(CultureInfo.InvariantCulture);
-            server = Process.Start(info);
-            string line;
-            while ((line = server.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+            server = GameHost.LaunchServer(null, hours, out string url);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
         }
 
         public void Dispose()
@@ -47,32 +31,6 @@ public class DailyConfigTests : IDisposable
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameHost.ServerUrl);
             server.Kill();
         }
-    }
-
-    /// <summary>The server's config.json with some keys replaced (a null value removes the key), as a temp file.</summary>
-    static string Config(JsonObject edits)
-    {
-        var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip };
-        var config = JsonNode.Parse(File.ReadAllText(DefaultConfig), null, options).AsObject();
-        foreach (var edit in edits.ToList())
-        {
-            config.Remove(edit.Key);
-            if (edit.Value != null) config[edit.Key] = edit.Value.DeepClone();
-        }
-        string path = Path.Combine(Path.GetTempPath(), "config-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(path, config.ToJsonString());
-        return path;
-    }
-
-    /// <summary>
-    /// Engine.Reset stands for a new process, but the game's statics outlive it: the config
-    /// receivers get the default config back, and GatherCore forgets that a daily reset ran (else
-    /// the next test's login repeats it before the main scene exists).
-    /// </summary>
-    public void Dispose()
-    {
-        InitConfigTool.Init(typeof(InitConfigAttribute), JsonMapper.ToObject(File.ReadAllText(DefaultConfig)));
-        typeof(GatherCore).GetField("isDailyReset", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
     static int[] EverydayProgress() =>

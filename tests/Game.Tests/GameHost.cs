@@ -1,10 +1,16 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Linq;
 using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -31,26 +37,40 @@ public sealed class GameHost : IDisposable
 
     static string currentConfig;
 
+    static GameHost()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => StopServer();
+    }
+
     static void StartServer(string configFile)
     {
         if (server != null && !server.HasExited && currentConfig == configFile) return;
         StopServer();
+        server = LaunchServer(configFile, null, out serverUrl);
+        currentConfig = configFile;
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl);
+    }
+
+    /// <summary>
+    /// Starts the game server stand-in on a free loopback port, with another config file or a
+    /// shifted clock (GAME_SERVER_TIME_OFFSET_HOURS) when given, and waits until it listens.
+    /// </summary>
+    public static Process LaunchServer(string configFile, double? clockOffsetHours, out string url)
+    {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        string dll = Path.Combine(AppContext.BaseDirectory, "server", "GameServer.dll");
         var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-        info.ArgumentList.Add(dll);
+        info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "server", "GameServer.dll"));
         info.ArgumentList.Add(port.ToString());
         if (configFile != null) info.ArgumentList.Add(configFile);
-        server = Process.Start(info);
+        if (clockOffsetHours != null) info.Environment["GAME_SERVER_TIME_OFFSET_HOURS"] = clockOffsetHours.Value.ToString(CultureInfo.InvariantCulture);
+        Process process = Process.Start(info);
         string line;
-        while ((line = server.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }
-        serverUrl = "http://127.0.0.1:" + port;
-        currentConfig = configFile;
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl);
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => StopServer();
+        while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }
+        url = "http://127.0.0.1:" + port;
+        return process;
     }
 
     static void StopServer()
@@ -102,5 +122,41 @@ public sealed class GameHost : IDisposable
     public void Dispose()
     {
         Engine.Reset(DataPath);
+    }
+
+    // ---- what the tests read and wait on ----
+
+    public static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
+
+    public static bool Shown(string path) => Engine.Find(path).activeInHierarchy;
+
+    /// <summary>The texts of the toasts on screen.</summary>
+    public static string[] Tooltips() =>
+        UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.transform.parent != null && t.transform.parent.name == "Tooltip(Clone)").Select(t => t.text).ToArray();
+
+    /// <summary>Steps the player loop while real time passes (the game's Task.Delay waits), until the condition holds.</summary>
+    public static void RealWait(double seconds, Func<bool> until = null)
+    {
+        var watch = Stopwatch.StartNew();
+        while (watch.Elapsed.TotalSeconds < seconds && !(until?.Invoke() ?? false))
+        {
+            Thread.Sleep(100);
+            Engine.Step();
+        }
+    }
+
+    /// <summary>The server's config.json with some keys replaced (a null value removes the key), as a temp file.</summary>
+    public static string Config(JsonObject edits)
+    {
+        var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip };
+        var config = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "config.json")), null, options).AsObject();
+        foreach (var edit in edits.ToList())
+        {
+            config.Remove(edit.Key);
+            if (edit.Value != null) config[edit.Key] = edit.Value.DeepClone();
+        }
+        string path = Path.Combine(Path.GetTempPath(), "config-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(path, config.ToJsonString());
+        return path;
     }
 }

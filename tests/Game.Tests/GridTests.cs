@@ -1,11 +1,11 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
+using System.Text.Json.Nodes;
 using AnyThinkAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 /// <summary>The home grid: collecting energy, waves and speed-up, egg orders, surprise red packets, the guide.</summary>
 public class GridTests
@@ -19,8 +19,6 @@ public class GridTests
     static GridItemEnum[] Grid => GatherCore.GameCoreDataModel.GatherDataModel.gridItemEnums;
     static int Cell(GridItemEnum kind) => Array.IndexOf(Grid, kind);
     static void TapCell(int i) => Engine.Tap(Core + "grids/HomeGridItem" + i);
-    static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
-    static bool Shown(string path) => Engine.Find(path).activeInHierarchy;
     static int Eggs(int id) => OrderControl.OrderConfigModel.HvaeItems[id];
     static int PlayDone() => GameDataManager.Get.GameTaskModel.everydayTask.SelectMany(t => t.condition)
         .First(c => c.conditionSign == "play").nowAmount;
@@ -42,17 +40,6 @@ public class GridTests
     }
 
     /// <summary>The stand-in server's config with some keys replaced.</summary>
-    static string Config(string edits)
-    {
-        var options = new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip };
-        var config = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server", "config.json")), null, options).AsObject();
-        foreach (var pair in System.Text.Json.Nodes.JsonNode.Parse(edits).AsObject().ToList())
-            config[pair.Key] = pair.Value.DeepClone();
-        string path = Path.Combine(Path.GetTempPath(), "grid-config-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(path, config.ToJsonString());
-        return path;
-    }
-
     [Fact]
     public void CollectingEnergyOpensPanelCountsEggTicksPlayAndTheGridSurvivesRestart()
     {
@@ -79,12 +66,6 @@ public class GridTests
 
         // A new process starts without the grid's statics and knows only the server's copy.
         var saved = (GridItemEnum[])Grid.Clone();
-        foreach (var name in new[] { "gameCoreDataModel", "NeedRest", "isDailyReset", "isInitGameData" })
-        {
-            var field = typeof(GatherCore).GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
-            field.SetValue(null, field.FieldType == typeof(bool) ? false : null);
-        }
-        OrderControl.OrderConfigModel = null;
         Engine.Reset(host.DataPath);
         host.Start();
         Assert.Equal(saved, Grid);
@@ -119,9 +100,9 @@ public class GridTests
     [Fact]
     public void FractionalWaveWaitCountsDownThenDealsAndSpeedUpStopsAtTheDailyCap()
     {
-        string wave = "{\\\"GatherConfig\\\":[{\\\"CreateTime\\\":0,\\\"RoldenNum\\\":3,\\\"GreenNum\\\":7,\\\"RedpacketNum\\\":2},"
-                    + "{\\\"CreateTime\\\":0.1,\\\"RoldenNum\\\":3,\\\"GreenNum\\\":7,\\\"RedpacketNum\\\":2}]}";
-        using var host = new GameHost(Config("{\"newGatherConfigModel\":\"" + wave + "\",\"oldGatherConfigModel\":\"" + wave + "\",\"DaySpeedUpNumMax\":0}"));
+        string wave = "{\"GatherConfig\":[{\"CreateTime\":0,\"RoldenNum\":3,\"GreenNum\":7,\"RedpacketNum\":2},"
+                    + "{\"CreateTime\":0.1,\"RoldenNum\":3,\"GreenNum\":7,\"RedpacketNum\":2}]}";
+        using var host = new GameHost(Config(new JsonObject { ["newGatherConfigModel"] = wave, ["oldGatherConfigModel"] = wave, ["DaySpeedUpNumMax"] = 0 }));
         host.SignIn();
         EmptyGrid();
 
@@ -181,7 +162,7 @@ public class GridTests
     [Fact]
     public void AtTheTopGradeAFinishedOrderDoublesInsteadOfOfferingAWithdraw()
     {
-        using var host = new GameHost(Config("{\"MaxOrderLevel\":1}"));
+        using var host = new GameHost(Config(new JsonObject { ["MaxOrderLevel"] = 1 }));
         host.SignIn();
         while (Eggs(2) < 3) TapCell(Cell(GridItemEnum.Rolden));
 

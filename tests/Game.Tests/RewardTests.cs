@@ -6,6 +6,7 @@ using com.test.ad.demo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 /// <summary>The rewarded-video path and AwardPanel, the lucky wheel, daily sign-in and the online rewards.</summary>
 public class RewardTests
@@ -17,13 +18,6 @@ public class RewardTests
     const string Online = Sign + "OnLineBGImage/";
 
     static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
-
-    static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
-
-    static bool Active(string path) => Engine.Find(path).activeInHierarchy;
-
-    static string[] Tooltips() =>
-        UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.transform.parent != null && t.transform.parent.name == "Tooltip(Clone)").Select(t => t.text).ToArray();
 
     static int TaskProgress(string sign) =>
         UnityDoDesSingle<GameDataManager>.Get.GameTaskModel.everydayTask.SelectMany(t => t.condition).Where(c => c.conditionSign == sign).Max(c => c.nowAmount);
@@ -82,7 +76,7 @@ public class RewardTests
     {
         using var host = new GameHost();
         host.SignIn();
-        Assert.True(Active(Home + "signBut/tanhao"));
+        Assert.True(Shown(Home + "signBut/tanhao"));
         Engine.Tap(Home + "signBut");
         Engine.Step();
         Assert.Equal("第一天", Text(Sign + "SinginBGImage/SingInGrid/SingIn(Clone)/showDayNum"));
@@ -94,10 +88,10 @@ public class RewardTests
         Assert.InRange(paid, 10, 20); // the small claim, credited through AddPacket
         Assert.Equal(paid.ToString(), Text(Award + "awardNum_text"));
         Assert.Equal(1, SingManagerScript.SingInNumber);
-        Assert.True(Active(Sign + "SinginBGImage/GetSingINAwardBUT/Image"));
+        Assert.True(Shown(Sign + "SinginBGImage/GetSingINAwardBUT/Image"));
         Assert.False(Engine.Find(Sign + "SinginBGImage/GetSingINAwardBUT").GetComponent<Button>().enabled);
-        Assert.True(Active(Sign + "SinginBGImage/SingInGrid/SingIn(Clone)/RedBackground/AccomplishSinginImage"));
-        Assert.False(Active(Home + "signBut/tanhao"));
+        Assert.True(Shown(Sign + "SinginBGImage/SingInGrid/SingIn(Clone)/RedBackground/AccomplishSinginImage"));
+        Assert.False(Shown(Home + "signBut/tanhao"));
 
         // Same day after a restart: still locked.
         Engine.Reset(host.DataPath);
@@ -109,13 +103,13 @@ public class RewardTests
         SingManagerScript.LastSingInTime = DateTime.Now.AddDays(-1).ToString();
         Engine.Reset(host.DataPath);
         host.Start();
-        Assert.True(Active(Home + "signBut/tanhao"));
+        Assert.True(Shown(Home + "signBut/tanhao"));
         Engine.Tap(Home + "signBut");
         Engine.Step();
         var tiles = Engine.Find(Sign + "SinginBGImage/SingInGrid").GetComponentsInChildren<SIngIDSetScript>();
         Assert.Equal("greenBG", tiles.Single(t => t.ID == 2).GetComponent<Image>().sprite.name);
         Engine.Tap(Sign + "SinginBGImage/GetSingINAwardBUT");
-        Assert.True(Active("UIRoot/Default/AwardPanel(Clone)"));
+        Assert.True(Shown("UIRoot/Default/AwardPanel(Clone)"));
     }
 
     [Fact]
@@ -132,7 +126,7 @@ public class RewardTests
         Assert.Equal(1, TaskProgress("turntable"));
         Engine.Tap(Wheel + "CloseLuckyTruntableBUT"); // still spinning
         Assert.Contains("请等待结算完毕。", Tooltips());
-        Assert.True(Active(Wheel));
+        Assert.True(Shown(Wheel));
 
         Engine.Wait(3);
         Assert.Equal("300", Text(Award + "awardNum_text"));
@@ -153,7 +147,7 @@ public class RewardTests
         Engine.Tap(Wheel + "Truntable/StarBagTruntableButton");
         Engine.Wait(5);
         Assert.Equal("剩余次数:0", Text(Wheel + "Truntable/TruntableNumText"));
-        Assert.False(Active(Home + "lotteryBut/hongdian1"));
+        Assert.False(Shown(Home + "lotteryBut/hongdian1"));
         Engine.Tap(Award + "getAward");
         Engine.Tap(Wheel + "Truntable/StarBagTruntableButton");
         Assert.Contains("今日次数已用完", Tooltips());
@@ -186,7 +180,7 @@ public class RewardTests
         OnlineToday(125);
         Assert.InRange(WEBTimeManagerScript.CurrentOnLineTime, 125, 135);
         Assert.True(Engine.Find(Online + "OnLineTimeProgresssBGImage/Progress").GetComponent<Image>().fillAmount > 0.06f);
-        Assert.False(Active(Online + "GetAwardOnLineBUT/BG"));
+        Assert.False(Shown(Online + "GetAwardOnLineBUT/BG"));
         Engine.Tap(Online + "GetAwardOnLineBUT");
         Engine.Tap(Award + "minGetAward");
         Engine.Wait(1);
@@ -198,7 +192,7 @@ public class RewardTests
         Assert.True(rows.Single(r => r.ID == 1).transform.Find("AccomplishGetImage").gameObject.activeSelf);
         Assert.False(rows.Single(r => r.ID == 2).transform.Find("AccomplishGetImage").gameObject.activeSelf);
         Assert.False(Engine.Find(Online + "GetAwardOnLineBUT").GetComponent<Button>().enabled); // ten minutes not reached
-        Assert.True(Active(Online + "GetAwardOnLineBUT/BG"));
+        Assert.True(Shown(Online + "GetAwardOnLineBUT/BG"));
     }
 
     [Fact]
@@ -209,15 +203,15 @@ public class RewardTests
         OnlineToday(125);
         OnLineTimeManagerScript.OnLineGetAwardCount = 1; // tier 1 claimed, sign-in still open
         Engine.Step();
-        Assert.True(Active(Home + "signBut/tanhao"));
+        Assert.True(Shown(Home + "signBut/tanhao"));
 
         SingManagerScript.SingInNumber = 1;
         SingManagerScript.LastSingInTime = WEBTimeManagerScript.CurrentTime;
         Engine.Step();
-        Assert.False(Active(Home + "signBut/tanhao"));
+        Assert.False(Shown(Home + "signBut/tanhao"));
 
         OnlineToday(605); // tier 2 reached
-        Assert.True(Active(Home + "signBut/tanhao"));
+        Assert.True(Shown(Home + "signBut/tanhao"));
     }
 
     [Fact]
@@ -235,11 +229,11 @@ public class RewardTests
         Assert.Equal(7, UnityDoDesSingle<OnLineAward>.Get.GetresidueDegree());
         Assert.False(Engine.Find(Home + "onelineAward").GetComponent<Button>().interactable);
         Assert.Matches("^(1:00|0:5[0-9])$", Text(Home + "onelineAward/countDownTime_text"));
-        Assert.False(Active(Home + "hongdian4"));
+        Assert.False(Shown(Home + "hongdian4"));
         Engine.Wait(61);
         Assert.Equal("可领取", Text(Home + "onelineAward/countDownTime_text"));
         Assert.True(Engine.Find(Home + "onelineAward").GetComponent<Button>().interactable);
-        Assert.True(Active(Home + "hongdian4"));
+        Assert.True(Shown(Home + "hongdian4"));
     }
 
     [Fact]

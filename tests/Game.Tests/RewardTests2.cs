@@ -1,11 +1,10 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Android;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 /// <summary>
 /// Bubbles and the bubble red packet, the continuous-click red packet, the timed job, the
@@ -22,22 +21,8 @@ public class RewardTests2
 
     static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
     static GoWorkModel Job => UnityDoDesSingle<GameDataManager>.Get.GoWorkModel;
+    /// <summary>Shown, or not there at all (a panel not opened yet).</summary>
     static bool Shown(string path) => Engine.Find(path)?.activeInHierarchy == true;
-    static string TextAt(string path) => Engine.Find(path).GetComponent<Text>().text;
-    static string[] Tooltips() =>
-        UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.transform.parent != null && t.transform.parent.name == "Tooltip(Clone)").Select(t => t.text).ToArray();
-
-    /// <summary>Steps the player loop while real time passes (BubbleManager waits with Task.Delay).</summary>
-    static void RealWait(double seconds, Func<bool> until = null)
-    {
-        var watch = Stopwatch.StartNew();
-        while (watch.Elapsed.TotalSeconds < seconds && !(until?.Invoke() ?? false))
-        {
-            Thread.Sleep(100);
-            Engine.Step();
-        }
-    }
-
     /// <summary>The tianjiang red packet that follows a video claim: confirm, then take it.</summary>
     static void TakeConfirmAndTianjiang()
     {
@@ -61,7 +46,7 @@ public class RewardTests2
         Engine.Step();
         Assert.Equal(1, BubbleHbItem.GetBubbleHbNum);
         Assert.False(Engine.Find(Home + "BubbleHbItem").GetComponent<Button>().interactable);
-        Assert.Matches("^00:0[0-4]$", TextAt(Home + "BubbleHbItem/downtime_text")); // "0-10:5": 5 s
+        Assert.Matches("^00:0[0-4]$", Text(Home + "BubbleHbItem/downtime_text")); // "0-10:5": 5 s
         TakeConfirmAndTianjiang();
         Engine.Wait(2);
         Assert.True(Model.HBMoney > before);
@@ -125,7 +110,7 @@ public class RewardTests2
         Engine.Wait(2);
         Assert.True(Job.isWork);
         Assert.Equal(4, Job.goWorkNum);
-        Assert.Matches("^(60:00|59:\\d\\d)后可领取$", TextAt(Work + "DownTime_text"));
+        Assert.Matches("^(60:00|59:\\d\\d)后可领取$", Text(Work + "DownTime_text"));
         Engine.Tap(Work + "back");
         Engine.Wait(1.5f);
         Assert.False(Shown(Home + "gowordBut/hongdian3"));
@@ -138,7 +123,7 @@ public class RewardTests2
         Engine.Tap(Home + "gowordBut");
         Engine.Tap(Work + "goWork_but");
         Engine.Wait(2);
-        Assert.Equal("5000", TextAt(Award + "awardNum_text"));
+        Assert.Equal("5000", Text(Award + "awardNum_text"));
         Assert.True(Model.HBMoney > before);
         Engine.Tap(Award + "getAward");
         Assert.False(Job.isWork);
@@ -166,7 +151,7 @@ public class RewardTests2
         }
         Assert.False(Job.isWork);
         Assert.Equal(0, Job.goWorkNum);
-        Assert.Equal("今日打工次数以用完！", TextAt(Work + "DownTime_text"));
+        Assert.Equal("今日打工次数以用完！", Text(Work + "DownTime_text"));
     }
 
     [Fact]
@@ -182,7 +167,7 @@ public class RewardTests2
             Engine.Pause(false);
             int visits = com.solrezo.install.Tool.SettingsVisits;
             Engine.Tap(Home + "mijiBut");
-            Assert.Equal("未设置广告权限！", TextAt("UIRoot/Default/CheatsPanel(Clone)/tishi"));
+            Assert.Equal("未设置广告权限！", Text("UIRoot/Default/CheatsPanel(Clone)/tishi"));
             Engine.Tap("UIRoot/Default/CheatsPanel(Clone)/shezhi");
             Assert.Equal(visits + 1, com.solrezo.install.Tool.SettingsVisits);
 
@@ -190,7 +175,7 @@ public class RewardTests2
             DeviceProfile.Current.CanInstallApps = true; // the player allows it in the settings
             Engine.Pause(false);
             Engine.Step();
-            Assert.Equal(GameManager.HBCheatsAward.ToString(), TextAt(Award + "awardNum_text"));
+            Assert.Equal(GameManager.HBCheatsAward.ToString(), Text(Award + "awardNum_text"));
             Assert.False(Shown(Home + "mijiBut"));
             Engine.Tap(Award + "getAward");
             Assert.True(Model.IsGetSettingAward);
@@ -223,13 +208,13 @@ public class RewardTests2
         game.StartCoroutine(game.GoSettlement(100, true));
         Engine.Step();
         Assert.Equal(2, Model.LevelGrade);
-        Assert.Equal("还差4关可领取红包", TextAt(Settle + "tootipt_text"));
-        int shown = int.Parse(TextAt(Settle + "rewardNum_text"));
+        Assert.Equal("还差4关可领取红包", Text(Settle + "tootipt_text"));
+        int shown = int.Parse(Text(Settle + "rewardNum_text"));
         int before = Model.HBMoney;
         Engine.Tap(Settle + "three");
         Engine.Wait(2);
         Assert.True(Model.HBMoney > before);
-        Assert.True(int.Parse(TextAt(Award + "awardNum_text")) > shown); // multiplied
+        Assert.True(int.Parse(Text(Award + "awardNum_text")) > shown); // multiplied
         Engine.Tap(Award + "getAward");
         Assert.False(Shown("UIRoot/Default/SettlementPanel(Clone)"));
 
@@ -251,7 +236,7 @@ public class RewardTests2
         Engine.Wait(2);
         Engine.Tap(Open + "open");
         Assert.True(Shown(Open + "chaiHb"));
-        Assert.True(float.Parse(TextAt(Open + "chaiHb/getnum")) > 0);
+        Assert.True(float.Parse(Text(Open + "chaiHb/getnum")) > 0);
         Assert.True(Model.IsFinishGuide);
         Engine.Tap(Open + "chaiHb/tixian");
         Assert.False(Shown(Open));
