@@ -11,6 +11,7 @@ public class AccountTests
 {
     const string Login = "UIRoot/Default/WXLoginPlane(Clone)/";
     const string Check = "UIRoot/Default/AddictionPreventionPanel(Clone)/";
+    const string Cell = "UIRoot/Default/HomeMainPlane(Clone)/GatherCore/grids/HomeGridItem9";
 
     static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
 
@@ -66,11 +67,15 @@ public class AccountTests
         Assert.Equal("3", AddictionPreventionSystem.CertStatus);
         Assert.True(Engine.Find(Check + "lose").activeInHierarchy);
         Assert.False(Engine.Find(Check + "win").activeInHierarchy);
+        Engine.Type(Check + "main/code", "11010519491231002X"); // the form beneath the lose view cannot be reached
+        Assert.Equal("Covered by " + Check + "lose", Assert.Throws<InvalidOperationException>(() => Engine.Tap(Check + "main/queren")).Message);
+        Assert.Equal("3", AddictionPreventionSystem.CertStatus);
 
         Engine.Reset(other.DataPath);
         other.Start();
         Assert.True(Engine.Find(Check + "lose").activeInHierarchy);
         Assert.False(Engine.Find(Check + "main").activeInHierarchy);
+        Assert.Equal("Covered by " + Check + "lose", Assert.Throws<InvalidOperationException>(() => Engine.Tap(Cell)).Message);
         Engine.Tap(Check + "lose/Quit");
         Assert.True(Engine.HasQuit);
     }
@@ -93,6 +98,7 @@ public class AccountTests
         const string panel = "UIRoot/Default/UpdatePanel(Clone)/";
         Assert.True(Engine.Find(panel).activeInHierarchy);
         Assert.Equal("V0.9.0_1.0.0", Engine.Find(panel + "version").GetComponent<Text>().text);
+        Assert.Equal("Covered by " + panel.TrimEnd('/'), Assert.Throws<InvalidOperationException>(() => Engine.Tap(Cell)).Message);
         int before = com.solrezo.install.Tool.InstalledApks.Count;
         Engine.Tap(panel + "jindu");
         Engine.Wait(0.5f);

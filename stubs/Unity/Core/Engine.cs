@@ -147,12 +147,15 @@ namespace UnityEngine
                 Step(0.1f);
         }
 
-        /// <summary>Clicks the Button (or flips the Toggle, or presses and releases on the EventTrigger) at the path, then runs one frame.</summary>
+        /// <summary>Clicks the Button (or flips the Toggle, or presses and releases on the EventTrigger) at the path, then runs one frame.
+        /// As in Unity, only the top-most target takes the tap: a full-screen image drawn later covers it.</summary>
         public static void Tap(string path)
         {
             GameObject go = Find(path);
             if (go == null) throw new InvalidOperationException("No object at " + path);
             if (!go.activeInHierarchy) throw new InvalidOperationException("Object is inactive: " + path);
+            string cover = Cover(go);
+            if (cover != null) throw new InvalidOperationException("Covered by " + cover);
             Button button = go.GetComponent<Button>();
             Toggle toggle = go.GetComponent<Toggle>();
             EventSystems.EventTrigger trigger = go.GetComponent<EventSystems.EventTrigger>();
@@ -170,6 +173,36 @@ namespace UnityEngine
             if (button != null) button.onClick.Invoke();
             else toggle.isOn = !toggle.isOn;
             Step();
+        }
+
+        /// <summary>The path of the top-most active, enabled, stretched raycast Image drawn after the object (draw order is
+        /// the hierarchy's: roots, then children in order) that is not under it, or null.</summary>
+        private static string Cover(GameObject target)
+        {
+            bool after = false;
+            string found = null;
+            void Walk(Transform t, string path, bool under)
+            {
+                if (!t.gameObject.activeSelf) return;
+                if (t.gameObject == target)
+                {
+                    after = true;
+                    under = true;
+                }
+                else if (after && !under && t is RectTransform rt && rt.anchorMin == Vector2.zero && rt.anchorMax == Vector2.one
+                         && t.gameObject.components.OfType<Image>().Any(i => !i.destroyed && i.enabled && i.raycastTarget))
+                    found = path;
+                var seen = new Dictionary<string, int>();
+                foreach (Transform child in t.children.ToArray())
+                {
+                    string name = child.gameObject.name;
+                    seen[name] = seen.TryGetValue(name, out int k) ? k + 1 : 0;
+                    Walk(child, path + "/" + name + (seen[name] > 0 ? "#" + seen[name] : ""), under);
+                }
+            }
+            foreach (GameObject root in roots.ToArray())
+                Walk(root.transform, root.name, false);
+            return found;
         }
 
         /// <summary>Sets the text of the InputField at the path.</summary>

@@ -8,11 +8,20 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         private Color m_Color = new Color(1f, 1f, 1f, 1f);
+        [SerializeField]
+        private bool m_RaycastTarget = true;
 
         public virtual Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
+        }
+
+        /// <summary>Whether the graphic takes taps (Engine.Tap: a full-screen one covers what is drawn beneath it).</summary>
+        public bool raycastTarget
+        {
+            get { return m_RaycastTarget; }
+            set { m_RaycastTarget = value; }
         }
 
         /// <summary>Unity sizes the RectTransform to the art; blank art has no size, so nothing changes.</summary>
