@@ -99,7 +99,7 @@ public class AddictionPreventionPanel : BaseUI
 
     private bool ChackCode(string name, string code)
     {        
-        var host = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:5080";
+        var host = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://dfidveri.market.alicloudapi.com";
         var path = "/verify_id_name";
         var method = "POST";
         var appcode = "YOUR_APPCODE";

@@ -70,9 +70,6 @@ public class GuidanceManager : UnityDoDesSingle<GuidanceManager>
                 last.gameObject.SetActive(false);
             }
             UnityDoDesSingle<UIManager>.Get.HideUI<MaskPanel>();
-            GameDataManager.Get.GameDataModel.IsFinishGuide = true;
-            JsonTool.Save(GameDataManager.Get.GameDataModel);
-            HttpTool.Get.UpGuidin(1);
             return false;
         }
 

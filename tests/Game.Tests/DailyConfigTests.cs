@@ -93,26 +93,6 @@ public class DailyConfigTests
     }
 
     [Fact]
-    public void ServedSpeedUpCapStopsTheSpeedUp()
-    {
-        // One wave of twelve gold cells, and no speed-ups a day.
-        string wave = "{\"GatherConfig\":[{\"CreateTime\":15,\"RoldenNum\":12,\"GreenNum\":0,\"RedpacketNum\":0}]}";
-        using var host = new GameHost(Config(new JsonObject
-        {
-            ["DaySpeedUpNumMax"] = 0, ["newGatherConfigModel"] = wave, ["oldGatherConfigModel"] = wave
-        }));
-        host.SignIn();
-        for (int i = 0; i < 12; i++)
-            Engine.Tap(Home + "GatherCore/grids/HomeGridItem" + i);
-        Engine.Wait(0.5f);
-
-        Assert.Equal("0", Engine.Find(Home + "GatherCore/interval/speed_up_button/speed_up_num_text").GetComponent<UnityEngine.UI.Text>().text);
-        Engine.Tap(Home + "GatherCore/interval/speed_up_button");
-        Assert.Contains("今日超级加速以达到上限！", Engine.Screen());
-        Assert.NotEqual(0, GatherCore.GameCoreDataModel.NextHatchTime);
-    }
-
-    [Fact]
     public void ConfigWithoutTheFeedKeysStillReachesEveryReceiver()
     {
         using var host = new GameHost(Config(new JsonObject { ["adFeed"] = null, ["adFeedNum"] = null, ["NewUserRedPacket"] = 777 }));

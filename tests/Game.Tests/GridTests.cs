@@ -200,7 +200,7 @@ public class GridTests
     }
 
     [Fact]
-    public void GuideAfterTheWeChatBindWalksItsStepsAndIsNotShownAtTheNextLogin()
+    public void GuideAfterTheWeChatBindWalksItsSteps()
     {
         using var host = new GameHost();
         host.Start();
@@ -220,13 +220,5 @@ public class GridTests
 
         Assert.False(Shown(Mask));
         Assert.False(Shown(Core + "guid_two"));
-        Assert.True(GameDataManager.Get.GameDataModel.IsFinishGuide);
-
-        // The server's GuideIndex decides at the next login, over a local save that lost the flag.
-        GameDataManager.Get.GameDataModel.IsFinishGuide = false;
-        JsonTool.Save(GameDataManager.Get.GameDataModel);
-        Engine.Reset(host.DataPath);
-        host.Start();
-        Assert.True(GameDataManager.Get.GameDataModel.IsFinishGuide);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for com.solrezo.x1.x1Tool (the X1 / SNMediation anti-cheat and reporting SDK, Java side):
-// keeps the reports it is sent and answers the risk-user check from Android.DeviceProfile.Current.
+// logs ("[X1] ...") and keeps the reports it is sent and answers the risk-user check from Android.DeviceProfile.Current.
 using System.Collections.Generic;
 using Android;
 using com.unity3d.player;
@@ -12,13 +12,19 @@ namespace com.solrezo.x1
         /// <summary>Every report sent, as "METHOD arg1,arg2,...".</summary>
         public static List<string> Reports = new List<string>();
 
-        public static void Init(UnityPlayerActivity activity) { Reports.Add("Init"); }
-        public static void SNCCShow(string adId, int adTypeId, string type) { Reports.Add("SNCCShow " + adId + "," + adTypeId + "," + type); }
-        public static void SNCCClick(string adId, int adTypeId, string type) { Reports.Add("SNCCClick " + adId + "," + adTypeId + "," + type); }
-        public static void SNCCTopOnShow(int adTypeId, string type, string placementId, string adId, double ecpm) { Reports.Add("SNCCTopOnShow " + adTypeId + "," + type + "," + placementId + "," + adId + "," + ecpm); }
-        public static void SNCCWithdraw(string id, float amount, string extra) { Reports.Add("SNCCWithdraw " + id + "," + amount + "," + extra); }
-        public static void SNCCSetUserId(string userId) { Reports.Add("SNCCSetUserId " + userId); }
-        public static void SNCCLOGIN() { Reports.Add("SNCCLOGIN"); }
+        private static void Report(string entry)
+        {
+            Reports.Add(entry);
+            Debug.Log("[X1] " + entry);
+        }
+
+        public static void Init(UnityPlayerActivity activity) { Report("Init"); }
+        public static void SNCCShow(string adId, int adTypeId, string type) { Report("SNCCShow " + adId + "," + adTypeId + "," + type); }
+        public static void SNCCClick(string adId, int adTypeId, string type) { Report("SNCCClick " + adId + "," + adTypeId + "," + type); }
+        public static void SNCCTopOnShow(int adTypeId, string type, string placementId, string adId, double ecpm) { Report("SNCCTopOnShow " + adTypeId + "," + type + "," + placementId + "," + adId + "," + ecpm); }
+        public static void SNCCWithdraw(string id, float amount, string extra) { Report("SNCCWithdraw " + id + "," + amount + "," + extra); }
+        public static void SNCCSetUserId(string userId) { Report("SNCCSetUserId " + userId); }
+        public static void SNCCLOGIN() { Report("SNCCLOGIN"); }
 
         /// <summary>Answers through the callback's callback(boolean isRisk).</summary>
         public static void IsRiskUser(AndroidJavaProxy callback)
