@@ -12,7 +12,6 @@ public class AccountMoneyTests
     const string Menu = "UIRoot/Middle/MenuPanel(Clone)/";
     const string Tasks = "UIRoot/Default/TaskPanel(Clone)/";
     const string AwardButton = "UIRoot/Default/AwardPanel(Clone)/kuang/getAward";
-    const string Home = "UIRoot/Default/HomeMainPlane(Clone)/";
     const string Withdraw = "UIRoot/Default/WithdrawPanel(Clone)/";
     const string Look = "UIRoot/Default/RewardLookPanel(Clone)/";
     const string Friends = "UIRoot/Default/FriendListPanel(Clone)/content/";

@@ -11,9 +11,7 @@ public class AccountTests
 {
     const string Login = "UIRoot/Default/WXLoginPlane(Clone)/";
     const string Check = "UIRoot/Default/AddictionPreventionPanel(Clone)/";
-    const string Cell = "UIRoot/Default/HomeMainPlane(Clone)/GatherCore/grids/HomeGridItem9";
-
-    static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
+    const string Cell = Home + "GatherCore/grids/HomeGridItem9";
 
     [Fact]
     public void CancelledWeChatLoginKeepsThePanelThenLoginStoresTokenAndHidesIt()

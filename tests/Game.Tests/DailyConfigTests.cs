@@ -10,7 +10,6 @@ using static GameHost;
 /// <summary>The daily reset, the remote config and the analytics.</summary>
 public class DailyConfigTests
 {
-    const string Home = "UIRoot/Default/HomeMainPlane(Clone)/";
 
     /// <summary>
     /// A second server stand-in whose clock is shifted (GAME_SERVER_TIME_OFFSET_HOURS); while it

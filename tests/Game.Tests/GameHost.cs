@@ -126,6 +126,10 @@ public sealed class GameHost : IDisposable
 
     // ---- what the tests read and wait on ----
 
+    public const string Home = "UIRoot/Default/HomeMainPlane(Clone)/";
+
+    public static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
+
     public static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
 
     public static bool Shown(string path) => Engine.Find(path).activeInHierarchy;

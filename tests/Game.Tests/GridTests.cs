@@ -10,7 +10,6 @@ using static GameHost;
 /// <summary>The home grid: collecting energy, waves and speed-up, egg orders, surprise red packets, the guide.</summary>
 public class GridTests
 {
-    const string Home = "UIRoot/Default/HomeMainPlane(Clone)/";
     const string Core = Home + "GatherCore/";
     const string Gather = "UIRoot/Default/GetGratherPanel(Clone)/";
     const string Surprise = "UIRoot/Default/HbNewAwardPanel(Clone)/";

@@ -11,13 +11,10 @@ using static GameHost;
 /// <summary>The rewarded-video path and AwardPanel, the lucky wheel, daily sign-in and the online rewards.</summary>
 public class RewardTests
 {
-    const string Home = "UIRoot/Default/HomeMainPlane(Clone)/";
     const string Sign = "UIRoot/Default/SinginCanvas(Clone)/";
     const string Award = "UIRoot/Default/AwardPanel(Clone)/kuang/";
     const string Wheel = "UIRoot/Default/LuckTurntableCanvas(Clone)/";
     const string Online = Sign + "OnLineBGImage/";
-
-    static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
 
     static int TaskProgress(string sign) =>
         UnityDoDesSingle<GameDataManager>.Get.GameTaskModel.everydayTask.SelectMany(t => t.condition).Where(c => c.conditionSign == sign).Max(c => c.nowAmount);

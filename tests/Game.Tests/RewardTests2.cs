@@ -12,14 +12,12 @@ using static GameHost;
 /// </summary>
 public class RewardTests2
 {
-    const string Home = "UIRoot/Default/HomeMainPlane(Clone)/";
     const string Award = "UIRoot/Default/AwardPanel(Clone)/kuang/";
     const string HbAward = "UIRoot/Default/HbAwardPanel(Clone)/";
     const string Work = "UIRoot/Default/GoWorkPanle(Clone)/";
     const string Settle = "UIRoot/Default/SettlementPanel(Clone)/kuang/";
     const string Click = Home + "ContinuousClick/ContinuousClickHB/ContinuousClickHBBut";
 
-    static GamePlayerDataModel Model => UnityDoDesSingle<GameDataManager>.Get.GameDataModel;
     static GoWorkModel Job => UnityDoDesSingle<GameDataManager>.Get.GoWorkModel;
     /// <summary>Shown, or not there at all (a panel not opened yet).</summary>
     static bool Shown(string path) => Engine.Find(path)?.activeInHierarchy == true;

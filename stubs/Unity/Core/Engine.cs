@@ -192,13 +192,8 @@ namespace UnityEngine
                 else if (after && !under && t is RectTransform rt && rt.anchorMin == Vector2.zero && rt.anchorMax == Vector2.one
                          && t.gameObject.components.OfType<Image>().Any(i => !i.destroyed && i.enabled && i.raycastTarget))
                     found = path;
-                var seen = new Dictionary<string, int>();
-                foreach (Transform child in t.children.ToArray())
-                {
-                    string name = child.gameObject.name;
-                    seen[name] = seen.TryGetValue(name, out int k) ? k + 1 : 0;
-                    Walk(child, path + "/" + name + (seen[name] > 0 ? "#" + seen[name] : ""), under);
-                }
+                foreach ((Transform child, string childPath) in ChildPaths(t, path))
+                    Walk(child, childPath, under);
             }
             foreach (GameObject root in roots.ToArray())
                 Walk(root.transform, root.name, false);
@@ -278,12 +273,19 @@ namespace UnityEngine
                 }
             }
             sb.Append('\n');
+            foreach ((Transform child, string childPath) in ChildPaths(t, path))
+                Describe(child, childPath, depth + 1, sb);
+        }
+
+        /// <summary>Each child with its path: "Name", or "Name#k" for the k-th later sibling of that name (as Find reads it).</summary>
+        private static IEnumerable<(Transform, string)> ChildPaths(Transform t, string path)
+        {
             var seen = new Dictionary<string, int>();
             foreach (Transform child in t.children.ToArray())
             {
                 string name = child.gameObject.name;
                 seen[name] = seen.TryGetValue(name, out int k) ? k + 1 : 0;
-                Describe(child, path + "/" + name + (seen[name] > 0 ? "#" + seen[name] : ""), depth + 1, sb);
+                yield return (child, path + "/" + name + (seen[name] > 0 ? "#" + seen[name] : ""));
             }
         }
 
