@@ -23,9 +23,8 @@ public class ATSDKAdX1AndMyEventProxy : IAdEvent
 
     public void RewardLoadSucceedEvent(string placementId , params object[] infos)
     {
-        // The load-success event is passed on to the sinks as a request event.
-        X1.RewardRequestEvent(placementId, infos);
-        my.RewardRequestEvent(placementId, infos);
+        X1.RewardLoadSucceedEvent(placementId, infos);
+        my.RewardLoadSucceedEvent(placementId, infos);
     }
 
     public void RewardLoadErrorEvent(string placementId, params object[] infos)

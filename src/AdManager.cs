@@ -334,12 +334,11 @@ public class AdManager : UnityDoDesSingle<AdManager>
             return;
         }
         Debug.Log("可以看广告吗-广告是否在播放--" + !isBeReawrd);
-        // Stored even when the call is then rejected as busy.
-        isNeedAddHb = isneedAddHb;
         if (isBeReawrd)
         {
             return;
         }
+        isNeedAddHb = isneedAddHb;
         // Blocks repeat requests during the 0.5 second delay. It is cleared before the ad shows,
         // so it does not cover playback.
         isBeReawrd = true;

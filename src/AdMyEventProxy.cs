@@ -54,7 +54,7 @@ public class AdMyEventProxy:AdGMEventProxy
         // the current culture.
         AnyThinkAds.Api.ATCallbackInfo cInfo = infos[0] as AnyThinkAds.Api.ATCallbackInfo;
         //自研tokenId上报(新增),展示事件上报
-        UnityDoDesSingle<HttpTool>.Get.AdEvent(placementId, "view", 1, cInfo.network_firm_id.ToString(), cInfo.adunit_id.ToString(), float.Parse(cInfo.adsource_price.ToString()));
+        UnityDoDesSingle<HttpTool>.Get.AdEvent(placementId, "view", 1, cInfo.network_firm_id.ToString(), cInfo.network_placement_id.ToString(), float.Parse(cInfo.adsource_price.ToString()));
         //超全tokinId 调用激励视频展示事件。
         TDAdEventManager.Show(TDEventAdEnum.report_rewardad, true);
     }

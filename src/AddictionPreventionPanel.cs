@@ -130,22 +130,27 @@ public class AddictionPreventionPanel : BaseUI
         httpRequest.ContentType = "application/x-www-form-urlencoded; charset=UTF-8";
 
         JsonData data;
-        if (0 < querys.Length)
-        {
-            byte[] data1 = Encoding.UTF8.GetBytes(querys);
-            using (Stream stream = httpRequest.GetRequestStream())
-            {
-                stream.Write(data1, 0, data1.Length);
-            }
-
-        }
         try
         {
+            if (0 < querys.Length)
+            {
+                byte[] data1 = Encoding.UTF8.GetBytes(querys);
+                using (Stream stream = httpRequest.GetRequestStream())
+                {
+                    stream.Write(data1, 0, data1.Length);
+                }
+
+            }
             httpResponse = (HttpWebResponse)httpRequest.GetResponse();
         }
         catch (WebException ex)
         {
             httpResponse = (HttpWebResponse)ex.Response;
+        }
+        // No network or a timeout leaves no response at all.
+        if (httpResponse == null)
+        {
+            return false;
         }
 
         //输出查询信息
@@ -153,12 +158,12 @@ public class AddictionPreventionPanel : BaseUI
         Console.WriteLine(httpResponse.Method);
         Console.WriteLine(httpResponse.Headers);
         Stream st = httpResponse.GetResponseStream();
-        StreamReader reader = new StreamReader(st, Encoding.GetEncoding("utf-8"));
+        using StreamReader reader = new StreamReader(st, Encoding.GetEncoding("utf-8"));
         var str = reader.ReadToEnd();
         Debug.Log(str);
-        data = JsonMapper.ToObject(str);
         try
         {
+            data = JsonMapper.ToObject(str);
             if (data["status"].ToString() == "OK")
             {
                 if(data["state"].ToString() == "1")
@@ -176,8 +181,8 @@ public class AddictionPreventionPanel : BaseUI
 
     private bool ChackCode(string code)
     {
-        var age = int.Parse(code.Substring(6, 4));
-        if((DateTime.Now.Year - age) < 18)
+        var birthday = DateTime.ParseExact(code.Substring(6, 8), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+        if (birthday.AddYears(18) > DateTime.Today)
         {
             return false;
         }

@@ -34,12 +34,12 @@ public class AndroidPermissionMgr : MonoBehaviour {
         }
     }
 
-    private void Get(string type, float time)
+    private void Get(string type, float time, bool asked = false)
     {
-        if (!Permission.HasUserAuthorizedPermission(type))
+        if (!asked && !Permission.HasUserAuthorizedPermission(type))
         {
-            // After a request, the same permission is rechecked every time seconds. The next one
-            // starts only once it is granted.
+            // Each permission is requested once; time seconds later, granted or denied, the next
+            // one starts.
             Permission.RequestUserPermission(type);
             StartCoroutine(Check(type, time));
         }
@@ -52,7 +52,7 @@ public class AndroidPermissionMgr : MonoBehaviour {
             }
             else
             {
-                // Loaded only after every listed permission is granted.
+                // Loaded once every listed permission is granted or has been asked for.
                 SceneManager.LoadScene("lOAD");
             }
         }
@@ -61,7 +61,7 @@ public class AndroidPermissionMgr : MonoBehaviour {
     private IEnumerator Check(string type, float time)
     {
         yield return new WaitForSeconds(time);
-        Get(type, time);
+        Get(type, time, true);
     }
 
     

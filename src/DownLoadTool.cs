@@ -41,13 +41,18 @@ public class DownLoadTool : UnityDoDesSingle<DownLoadTool>
         System.Action<string> callback = null,
         System.Action<float> proAction = null)
     {
-        WWW uwr = new WWW(url);
+        using WWW uwr = new WWW(url);
         while (!uwr.isDone)
         {
             proAction?.Invoke(uwr.progress);
             yield return null;
         }
         yield return uwr;
+        // A failed download saves and installs nothing; the panel's link stays for the browser.
+        if (!string.IsNullOrEmpty(uwr.error))
+        {
+            yield break;
+        }
 
         Debug.Log(uwr.bytes.Length);
         if (url.Substring(0, 4) == "http")

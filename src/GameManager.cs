@@ -267,8 +267,7 @@ public class GameManager :MonoBehaviour
         // When IsOpenHB is off this reports true, which hides the button and skips the prompt.
         if(!UnityDoDesSingle<GameDataManager>.Get.IsOpenHB)
             return true;
-        AndroidJavaClass jc;
-        jc = new AndroidJavaClass("com.solrezo.install.Tool");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.solrezo.install.Tool");
         // The Java result is cached in IsHaveJudgeInstall as well as returned.
         IsHaveJudgeInstall = jc.CallStatic<bool>("lacksPermission", Tool.GetActivity());
         return IsHaveJudgeInstall;

@@ -818,7 +818,8 @@ public class HttpTool : UnityDoDesSingle<HttpTool>
     {
         JsonData json = new JsonData();
         //一下为安卓方法
-        AndroidJavaObject ajo = new AndroidJavaClass("com.teldalin.game.DeviceCore").CallStatic<AndroidJavaObject>("getDeviceInfo");
+        using AndroidJavaClass deviceCore = new AndroidJavaClass("com.teldalin.game.DeviceCore");
+        using AndroidJavaObject ajo = deviceCore.CallStatic<AndroidJavaObject>("getDeviceInfo");
 
         //设备信息
         json["appcode"] = GameManager.WXID;   //如Package Name包名
@@ -845,13 +846,12 @@ public class HttpTool : UnityDoDesSingle<HttpTool>
     /// <param name="isStart"></param>
     public void RefreshReStartApp(bool isStart = false)
     {
-        // Unlike RefreshApk, this sets no content and checks "status" == 1 rather than "code" ==
-        // 200000.
+        // Unlike RefreshApk, this sets no content.
         HttpControl httpControl = HttpPostListConfig.GetGameConfigData;
         httpControl.incident.OnCompleted = (data) =>
         {
             JsonData json = JsonMapper.ToObject(data);
-            if ((int)json["status"] == 1)
+            if ((int)json["code"] == 200000)
             {
                 json = json["data"];
                 try

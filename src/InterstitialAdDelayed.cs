@@ -1,4 +1,5 @@
 using LitJson;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -21,12 +22,12 @@ public class InterstitialAdDelayed
             // "0.8-0.5-1-0.1-0.5". On a parse error, fields parsed before the error keep their new
             // values and the rest keep their old ones.
             string[] str = jsonData["InterstitialAdDelayedConfig"].ToString().Split('-');
-            ratio = float.Parse(str[0]);
-            delayedTimeMin = float.Parse(str[1]);
-            delayedTimeMax = float.Parse(str[2]);
+            ratio = float.Parse(str[0], CultureInfo.InvariantCulture);
+            delayedTimeMin = float.Parse(str[1], CultureInfo.InvariantCulture);
+            delayedTimeMax = float.Parse(str[2], CultureInfo.InvariantCulture);
 
-            homeDelayedTimeMin = float.Parse(str[3]);
-            homeDelayedTimeMax = float.Parse(str[4]);
+            homeDelayedTimeMin = float.Parse(str[3], CultureInfo.InvariantCulture);
+            homeDelayedTimeMax = float.Parse(str[4], CultureInfo.InvariantCulture);
 
             Debug.Log("插屏延时配置获取--" + jsonData["InterstitialAdDelayedConfig"].ToString());
         }

@@ -26,7 +26,7 @@ public class NetworkTime : MonoBehaviour
     /// </summary>
     private IEnumerator GetNetWorkTime()
     {
-        UnityWebRequest www = UnityWebRequest.Get("https://www.baidu.com");
+        using UnityWebRequest www = UnityWebRequest.Get("https://www.baidu.com");
         yield return www.SendWebRequest();
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {

@@ -95,7 +95,7 @@ public class WEBTimeManagerScript : MonoBehaviour
     }
 
     System.Collections.IEnumerator IServerTime(string url){
-            WWW www =  new WWW(url);
+            using WWW www =  new WWW(url);
             yield return www;
             if( www.isDone && string.IsNullOrEmpty(www.error) )
             {     
@@ -152,9 +152,8 @@ public class WEBTimeManagerScript : MonoBehaviour
     }
     public  void RecordTime(string _value)
     {
-        // Stored in the zh-CN DateTime.ToString form whatever the device culture (a 12-hour one
-        // adds "PM"). GetTimeSqite expects the date fields first, with hour, minute and second at
-        // indexes 3 to 5.
+        // Stored as "yyyy/M/d H:mm:ss" whatever the device culture. GetTimeSqite expects the date
+        // fields first, with hour, minute and second at indexes 3 to 5.
         CurrentTime = GMT2Local(_value).ToString("yyyy/M/d H:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         // The first time recorded in this run is the session start for online counting.
         if (count == 0)

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using com.example.game;
 using UnityEngine;
 using UnityEngine.UI;
@@ -59,6 +61,14 @@ public class AccountTests
         Assert.True(Engine.Find(Check + "main").activeInHierarchy);
         Assert.Equal("2", AddictionPreventionSystem.CertStatus);
 
+        // The ID check cannot be reached at all: the form stays for another try.
+        string served = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", NoOneListens());
+        try { Engine.Tap(Check + "main/queren"); }
+        finally { Environment.SetEnvironmentVariable("GAME_SERVER_URL", served); }
+        Assert.True(Engine.Find(Check + "main").activeInHierarchy);
+        Assert.Equal("2", AddictionPreventionSystem.CertStatus);
+
         string minor = Minor();
         Engine.Type(Check + "main/code", minor);
         Engine.Tap(Check + "main/queren");
@@ -78,13 +88,23 @@ public class AccountTests
         Assert.True(Engine.HasQuit);
     }
 
-    /// <summary>A valid ID number of someone born ten years ago.</summary>
+    /// <summary>A valid ID number of someone who turns 18 tomorrow.</summary>
     static string Minor()
     {
-        string body = "110105" + (DateTime.Now.Year - 10) + "0101001";
+        string body = "110105" + DateTime.Today.AddYears(-18).AddDays(1).ToString("yyyyMMdd") + "001";
         int[] w = { 7, 9, 10, 5, 8, 4, 2, 1, 6, 3, 7, 9, 10, 5, 8, 4, 2 };
         int sum = body.Select((c, i) => (c - '0') * w[i]).Sum();
         return body + "10X98765432"[sum % 11];
+    }
+
+    /// <summary>An address on this machine where nothing listens.</summary>
+    static string NoOneListens()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return "http://127.0.0.1:" + port;
     }
 
     [Fact]
@@ -105,5 +125,18 @@ public class AccountTests
         Assert.StartsWith(host.DataPath, apk);
         Assert.True(new FileInfo(apk).Length > 0);
         Assert.True(Engine.Find(panel + "jindu").activeInHierarchy);
+    }
+
+    [Fact]
+    public void ForcedUpdateWhoseDownloadFailsInstallsNothing()
+    {
+        using var host = new GameHost(Config(new System.Text.Json.Nodes.JsonObject { ["needVersions"] = "1.0.0", ["DownLoadUrl"] = NoOneListens() + "/6666.apk" }));
+        host.Start();
+        Engine.Wait(15);
+        int before = com.solrezo.install.Tool.InstalledApks.Count;
+        Engine.Tap("UIRoot/Default/UpdatePanel(Clone)/jindu");
+        Engine.Wait(0.5f);
+        Assert.Equal(before, com.solrezo.install.Tool.InstalledApks.Count);
+        Assert.Empty(Directory.GetFiles(Path.Combine(host.DataPath, "DownLoadApk")));
     }
 }

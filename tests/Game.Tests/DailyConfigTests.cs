@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -80,6 +81,18 @@ public class DailyConfigTests
     }
 
     [Fact]
+    public void ServerAskingForARestartRestartsTheApp()
+    {
+        using var host = new GameHost(Config(new JsonObject { ["needReStartApp"] = 1 }));
+        host.Start();
+        int restarts = com.unity3d.player.UnityPlayerActivity.Restarts;
+        UnityDoDesSingle<HttpTool>.Get.RefreshReStartApp();
+        Engine.Wait(3);
+        Assert.Equal(restarts + 1, com.unity3d.player.UnityPlayerActivity.Restarts);
+        Assert.Equal(1, PlayerPrefs.GetInt("needReStartApp"));
+    }
+
+    [Fact]
     public void NextDayDealsFreshDailyTasks()
     {
         using var host = new GameHost();
@@ -116,12 +129,22 @@ public class DailyConfigTests
         Assert.Contains("SNCCSetUserId " + token, com.solrezo.x1.x1Tool.Reports);
 
         // A rewarded video (the home online red packet) and the eight-tap red packet.
-        Engine.Tap(Home + "onelineAward");
-        Engine.Wait(2);
+        var log = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(log);
+        try
+        {
+            Engine.Tap(Home + "onelineAward");
+            Engine.Wait(2);
+        }
+        finally { Console.SetError(stderr); }
         for (int i = 0; i < 8; i++)
             Engine.Tap(Home + "ContinuousClick/ContinuousClickHB/ContinuousClickHBBut");
 
+        Assert.Contains(TalkingDataGA.Events, e => e.StartsWith("OnEvent report_rewardad_load {appcode="));
         Assert.Contains(TalkingDataGA.Events, e => e.StartsWith("OnEvent report_rewardad_show_new_user {appcode="));
+        // The server hears the view under the same network placement id as a click.
+        Assert.Matches("\"evt_type\":\"view\",\"ad_type\":1,\"platform\":\"[^\"]*\",\"slotid\":\"standin_sn_reward_100220\"", log.ToString());
         Assert.Contains("SNCCShow standin_sn_reward_100220,15,REWARD_VIDEO", com.solrezo.x1.x1Tool.Reports);
         Assert.Contains("SNCCTopOnShow 15,REWARD_VIDEO,sn_reward_100220,standin_sn_reward_100220,30", com.solrezo.x1.x1Tool.Reports);
         Assert.Contains("Event ContinuousClicksRedNum", Umeng.Analytics.Events);
