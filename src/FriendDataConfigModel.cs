@@ -90,6 +90,12 @@ public class FriendDataConfigModel : UnityDoDesSingle<FriendDataConfigModel>
     {
         int currIndex, end;
         currIndex = end = FriendsModel.FriendModels.IndexOf(friendModel);
+        // A friend no longer in the list (a temporary friend removed) walks the whole list.
+        if (end == -1)
+        {
+            currIndex = FriendsModel.FriendModels.Count - 1;
+            end = 0;
+        }
         currIndex++;
         while (currIndex != end)
         {

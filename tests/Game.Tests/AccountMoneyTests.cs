@@ -231,4 +231,22 @@ public class AccountMoneyTests
         Assert.Single(again, r => !r.go_button.interactable); // the cooled friend still cools
         Assert.Contains(again, r => !r.go_button.interactable && r.name_text.text == name);
     }
+
+    [Fact]
+    public void NextFromAFriendNoLongerListedEndsWhenAllCoolAndFindsTheFreeOne()
+    {
+        using var host = new GameHost();
+        host.SignIn();
+        var friends = UnityDoDesSingle<FriendDataConfigModel>.Get;
+        var models = friends.GetFriendModels();
+        FriendModel gone = models[0];
+        friends.RemoveFriend(gone); // as a temporary friend's row does when its time runs out
+        models[0].coolingFinishTime = System.DateTime.Now.AddHours(8).ToString();
+        var next = System.Threading.Tasks.Task.Run(() => friends.ToNextFriend(gone));
+        Assert.True(next.Wait(5000));
+        Assert.Null(next.Result);
+
+        models[0].coolingFinishTime = "";
+        Assert.Same(models[0], friends.ToNextFriend(gone));
+    }
 }
