@@ -493,7 +493,7 @@ public class GatherCore : CoreBase
     public void GetAll()
     {
         Debug.Log("获取所有能量");
-        for (int i = 0; i < _gridItems.Length - 1; i++)
+        for (int i = 0; i < _gridItems.Length; i++)
         {
             Get(i);
             this._gridItems[i].Init(GridItemEnum.Null);

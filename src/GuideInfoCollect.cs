@@ -42,9 +42,9 @@ public class GuideInfoCollect : MonoBehaviour
         // Saves the parent and sibling slot so that SetOut can put the object back where it was.
         parant = transform.parent;
         SiblingIndex = transform.GetSiblingIndex();
-        Vector3 targetPosition = transform.TransformPoint(transform.localPosition);
+        Vector3 targetPosition = transform.position;
         transform.SetParent(mask, false);
-        transform.localPosition = transform.InverseTransformPoint(targetPosition);
+        transform.localPosition = mask.InverseTransformPoint(targetPosition);
         // As the first child, it is drawn beneath the mask's other children.
         transform.SetAsFirstSibling();
     }

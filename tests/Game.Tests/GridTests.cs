@@ -97,6 +97,16 @@ public class GridTests
     }
 
     [Fact]
+    public void CollectAllEmptiesEveryCellAndCountsDownToTheNextWave()
+    {
+        using var host = new GameHost();
+        host.SignIn();
+        Engine.Find(Home + "GatherCore").GetComponent<GatherCore>().GetAll();
+        Assert.Equal(2, GatherCore.GameCoreDataModel.CurrWavenumber);
+        Assert.True(Shown(Core + "interval"));
+    }
+
+    [Fact]
     public void FractionalWaveWaitCountsDownThenDealsAndSpeedUpStopsAtTheDailyCap()
     {
         string wave = "{\"GatherConfig\":[{\"CreateTime\":0,\"RoldenNum\":3,\"GreenNum\":7,\"RedpacketNum\":2},"
@@ -196,6 +206,20 @@ public class GridTests
         Assert.False(Shown(Surprise));
         Assert.Equal(GridItemEnum.Null, Grid[second]);
         Assert.Equal(before + 300, model.HBMoney);
+    }
+
+    [Fact]
+    public void GuideObjectMovedIntoTheMaskKeepsItsPlaceOnScreen()
+    {
+        using var host = new GameHost();
+        var parent = new GameObject("parent").transform;
+        parent.position = new Vector3(100, 50, 0);
+        parent.localScale = new Vector3(2, 2, 1);
+        var guide = new GameObject("guide").AddComponent<GuideInfoCollect>();
+        guide.transform.SetParent(parent, false);
+        guide.transform.localPosition = new Vector3(10, 20, 0);
+        guide.SetToMask(new GameObject("mask").transform);
+        Assert.Equal((120f, 90f), (guide.transform.position.x, guide.transform.position.y));
     }
 
     [Fact]
