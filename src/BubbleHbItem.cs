@@ -109,6 +109,10 @@ public class BubbleHbItem : MonoBehaviour
         myButton = GetComponentInChildren<Button>();
         downtimeText = GetComponentInChildren<Text>();
     }
+    private void OnDestroy()
+    {
+        BubbleHbItemGroup.Remove(this);
+    }
     private void Start()
     {
         myButton.onClick.AddListener(() =>
@@ -130,7 +134,15 @@ public class BubbleHbItem : MonoBehaviour
                 }
             });
         });
-        Finish();
+        // An item made while a countdown runs joins it instead of ending it.
+        if (finshTimeStr > DateTime.Now)
+        {
+            Ref(false);
+        }
+        else
+        {
+            Finish();
+        }
     }
     public void Ref(bool isfinish)
     {
@@ -149,7 +161,7 @@ public class BubbleHbItem : MonoBehaviour
     static public bool isRunFinish;
     /// <summary>
     /// isRunFinish makes the reset run once per countdown, even though every item's Start calls
-    /// Finish and every item's Update calls it when time runs out.
+    /// Finish when no countdown runs and every item's Update calls it when time runs out.
     /// </summary>
     public void Finish()
     {

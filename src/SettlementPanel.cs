@@ -199,10 +199,10 @@ public class SettlementPanel : BaseUI
                     });
             });
 
-            // After these assignments all three buttons share one event object. A later
-            // RemoveAllListeners or AddListener on any of them affects all three.
-            putonglingqu.onClick = next.onClick;
-            next2.onClick = next.onClick;
+            // The other two buttons forward their clicks to next's listener, each keeping its own
+            // event, so the RemoveAllListeners above clears each of them alone.
+            putonglingqu.onClick.AddListener(next.onClick.Invoke);
+            next2.onClick.AddListener(next.onClick.Invoke);
             Debug.Log(mdata.hbMoney.ToString());
             rewardNum_text.text = mdata.hbMoney.ToString();
             rewardNum_text.transform.localPosition = point;

@@ -70,6 +70,27 @@ public class RewardTests2
     }
 
     [Fact]
+    public void BubbleItemMadeDuringTheCooldownKeepsItAndLeavesTheGroupWhenDestroyed()
+    {
+        using var host = new GameHost();
+        host.SignIn();
+        Engine.Tap(Home + "BubbleHbItem");
+        Engine.Tap("UIRoot/Default/HbNewAwardPanel(Clone)/main_image/open_button");
+        for (int i = 0; i < 30 && BubbleHbItem.GetBubbleHbNum == 0; i++) Engine.Step(); // the video plays
+        GameObject item = Engine.Find(Home + "BubbleHbItem");
+        Assert.False(item.GetComponent<Button>().interactable);
+
+        GameObject again = UnityEngine.Object.Instantiate(item, item.transform.parent); // the panel built anew
+        Engine.Step();
+        Assert.False(item.GetComponent<Button>().interactable);
+        Assert.False(again.GetComponent<Button>().interactable);
+
+        UnityEngine.Object.Destroy(again);
+        Engine.Step();
+        Assert.Single(BubbleHbItem.BubbleHbItemGroup);
+    }
+
+    [Fact]
     public void ContinuousClickPaysEveryEightTapsTenTimesADayThenOnlyWarns()
     {
         using var host = new GameHost();
@@ -238,5 +259,24 @@ public class RewardTests2
         Assert.True(Model.IsFinishGuide);
         Engine.Tap(Open + "chaiHb/tixian");
         Assert.False(Shown(Open));
+    }
+
+    [Fact]
+    public void SettlementReopenedWithoutAnEnvelopePaysItsGoldOncePerClick()
+    {
+        using var host = new GameHost();
+        host.SignIn();
+        GameManager game = GameManager.Ins;
+        game.StartCoroutine(game.GoSettlement(100, true));
+        Engine.Step();
+        Engine.Tap(Settle + "next2");
+        Engine.Tap(Award + "getAward");
+
+        UnityDoDesSingle<UIManager>.Get.OpenUI<SettlementPanel>(new SettlementPanelData { Iswin = true, rewarnum = 40 });
+        var stack = typeof(UIManager).GetField("Stack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        int Opened() => ((System.Collections.Generic.Stack<BaseUI>)stack.GetValue(UnityDoDesSingle<UIManager>.Get)).Count;
+        int before = Opened();
+        Engine.Tap(Settle + "next2"); // opens the settlement with an envelope, once
+        Assert.Equal(before + 1, Opened());
     }
 }
