@@ -10,7 +10,7 @@ public class ContinuousSignIn
 {
     /// <summary>
     /// Maps the signed-day count to that day's cash: counts 0–8 give 5 and counts 9–15 give 50.
-    /// DayHaveNum indexes this directly, so SignDay must stay within 0–15.
+    /// DayHaveNum reads counts past 15 as 15.
     /// </summary>
     public static Dictionary<int, int> MoneyToDay = new Dictionary<int, int> {
         {0,5 },
@@ -52,7 +52,7 @@ public class ContinuousSignIn
     /// <returns></returns>
     public static int DayHaveNum()
     {
-        return MoneyToDay[SignDay];
+        return MoneyToDay[Math.Min(SignDay, MoneyToDay.Count - 1)];
     }
 
     /// <summary>

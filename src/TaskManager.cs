@@ -164,8 +164,9 @@ public class TaskManager : UnityDoDesSingle<TaskManager>
             }
 
         }
-        // TenTaskgo is set only in RefreshAllTaskView, so that must have run first.
-        TenTaskgo.transform.SetAsFirstSibling();
+        // TenTaskgo is set only in RefreshAllTaskView; before that there is no row to move.
+        if (TenTaskgo != null)
+            TenTaskgo.transform.SetAsFirstSibling();
     }
 
     /// <summary>

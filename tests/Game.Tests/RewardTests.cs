@@ -110,6 +110,13 @@ public class RewardTests
     }
 
     [Fact]
+    public void StreakPastFifteenDaysKeepsTheLastDaysCash()
+    {
+        ContinuousSignIn.SignDay = 16; // the server's signed_count after sixteen days
+        Assert.Equal(50, ContinuousSignIn.DayHaveNum());
+    }
+
+    [Fact]
     public void WheelSpinPaysThePrizeTicksTheTaskAndHoldsCloseAndCooldown()
     {
         using var host = new GameHost();
