@@ -378,11 +378,11 @@ public class ContinuousClickHB : MonoBehaviour
         List<int> awardNumEventProbability;
         if (AwardNumEventProbabilityAwardConfig.TryGetValue(awardIndex, out awardNumEventProbability))
         {
-            int num = 101;
+            int num = 100;
             for (int i = 0; i < awardNumEventProbability.Count; i++)
             {
                 int z = UnityEngine.Random.Range(0, num);
-                if (z <= awardNumEventProbability[i])
+                if (z < awardNumEventProbability[i])
                 {
                     action = AwardRandEventList[i];
                     return i;

@@ -162,6 +162,7 @@ public class GoWorkPanle : BaseUI
                                     currtime = OffLineTimer.GMT2Local(time);
                                 }
                             }
+                            baiduwww.Dispose();
                         }
                         else
                         {
@@ -174,6 +175,7 @@ public class GoWorkPanle : BaseUI
                             {
                             }
                         }
+                        www.Dispose();
 
                       
 
@@ -394,7 +396,7 @@ public class GoWorkPanle : BaseUI
     {
         // The format is minutes:seconds with minutes uncapped: 3600 gives "60:00" and 125.4 gives
         // "2:05".
-        str = string.Format("{0}:{1}", (int)(num / 60f), (num % 60).ToString("00"));
+        str = string.Format("{0}:{1}", (int)(num / 60f), ((int)(num % 60)).ToString("00"));
 
         return str;
     }

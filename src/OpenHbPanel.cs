@@ -61,6 +61,7 @@ public class OpenHbPanel : BaseUI
             OrderDataConfig.InitOrderData(null);
             IsCanOpen = true;
         });
+        open.onClick.RemoveAllListeners();
         open.onClick.AddListener(() =>
         {
             if (!IsCanOpen)

@@ -144,6 +144,11 @@ public class OrderControl : MonoBehaviour
         Get = this;
         TypeEventSystem.Register<RefreshOrderViewEvent>(RefreshOrderView);
     }
+
+    void OnDestroy()
+    {
+        TypeEventSystem.UnRegisterEvent<RefreshOrderViewEvent>(RefreshOrderView);
+    }
     
     void Start()
     {

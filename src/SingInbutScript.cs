@@ -33,10 +33,6 @@ public class SingInbutScript : MonoBehaviour
 
     private void SinginButton()
     {
-        // The claim time is stored on tap, before the reward panel. The count advances only in
-        // GetAction.
-        SingManagerScript.LastSingInTime = WEBTimeManagerScript.CurrentTime;
-
         Debug.Log("领取");
 
         Debug.Log(singinNumber + "-=------------" + GameManager.SingInAward[singinNumber]);
@@ -52,7 +48,9 @@ public class SingInbutScript : MonoBehaviour
             },
             GetAction = (hb, fakehb) =>
             {
-                // Incremented before the rebuild so the new tiles show this day as done.
+                // The claim time is stored with the count, once the reward is taken. Incremented
+                // before the rebuild so the new tiles show this day as done.
+                SingManagerScript.LastSingInTime = WEBTimeManagerScript.CurrentTime;
                 SingManagerScript.SingInNumber++;
                 transform.Find("Image").gameObject.SetActive(true);
                 getSinginAward.enabled = false;

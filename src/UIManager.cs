@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class UIManager : UnityDoDesSingle<UIManager>
@@ -157,8 +158,8 @@ public class UIManager : UnityDoDesSingle<UIManager>
     private void HideUI(BaseUI ui)
     {
         ui.Hide();
-        // Only the top entry is popped. Hiding a lower panel leaves it in the stack.
-        if (Stack.Count > 0 && Stack.Peek() == ui) Stack.Pop();
+        // Every entry of the panel leaves the stack, wherever it stands, and the rest keep order.
+        Stack = new Stack<BaseUI>(Stack.Where(s => s != ui).Reverse());
     }
 
     /// <summary>

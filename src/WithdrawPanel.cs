@@ -191,7 +191,7 @@ public class WithdrawPanel : BaseUI
     }
     void RefreshFakeHBView()
     {
-        Hb_text.text = GameDataManager.Get.Gold.ToString();
+        fakeHb_text.text = GameDataManager.Get.Gold.ToString();
     }
 
     public void Refresh(int index)
