@@ -31,6 +31,11 @@ public class TextRefreshEventBind : MonoBehaviour
         TypeEventSystem.Register(Type.GetType(eventType), new Action<object>(Refresh));
     }
 
+    private void OnDestroy()
+    {
+        TypeEventSystem.UnRegisterEvent(Type.GetType(eventType), new Action<object>(Refresh));
+    }
+
     private void Refresh(object bindEvent)
     {
         TextBindEvent textEvent = bindEvent as TextBindEvent;

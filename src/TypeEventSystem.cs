@@ -22,13 +22,13 @@ public partial class TypeEventSystem
         IRegisterations iRe = null;
         if (mTypeEvent.mTypeEventDict.TryGetValue(type, out iRe))
         {
-            // 如果这个类型之前有key,那么就找出iRe执行，然后强转得到对应的原具体类型,获得全局事件
-            (iRe as Registerations<object>).OnReceives += onReceive; //如果有内容值,那么就对它增加监听
+            // 如果这个类型之前有key,那么就找出iRe执行,获得全局事件
+            iRe.OnReceiveObjects += onReceive; //如果有内容值,那么就对它增加监听
         }
         else
         {
-            Registerations<object> re = new Registerations<object>();//没有值就新建一个空的，为了给他赋值
-            re.OnReceives += onReceive; //找到空的就开始赋值
+            IRegisterations re = (IRegisterations)Activator.CreateInstance(typeof(Registerations<>).MakeGenericType(type));//没有值就新建一个空的，为了给他赋值
+            re.OnReceiveObjects += onReceive; //找到空的就开始赋值
             mTypeEvent.mTypeEventDict.Add(type, re); //一开始只需要赋值一次,否则会冗余多份
         }
     }
@@ -59,9 +59,17 @@ public partial class TypeEventSystem
     private class Registerations<T> : IRegisterations
     {
         public Action<T> OnReceives = (obj) => { };
+        public Action<object> OnReceiveObjects { get; set; } = (obj) => { };
+        public void Send(object e)
+        {
+            // A payload of another type reaches only the handlers registered by Type.
+            if (e == null || e is T) OnReceives((T)e);
+            OnReceiveObjects(e);
+        }
         public void Dispose()
         {
             OnReceives = null;
+            OnReceiveObjects = null;
         }
     }
     /// <summary>
@@ -76,6 +84,17 @@ public partial class TypeEventSystem
             (iRe as Registerations<T>).OnReceives -= onReceive;
         }
     }
+    /// <summary>
+    /// 注销 (Register(Type, ...) 的监听)
+    /// </summary>
+    public static void UnRegisterEvent(Type type, Action<object> onReceive)
+    {
+        IRegisterations iRe = null;
+        if (mTypeEvent.mTypeEventDict.TryGetValue(type, out iRe))
+        {
+            iRe.OnReceiveObjects -= onReceive;
+        }
+    }
 
     /// <summary>
     /// 触发事件
@@ -86,7 +105,7 @@ public partial class TypeEventSystem
         if (mTypeEvent.mTypeEventDict.TryGetValue(type, out iRe))
         {
             // 如果这个类型之前有key,那么就找出iRe执行
-           (iRe as Registerations<object>).OnReceives(e); 
+           iRe.Send(e); 
         }
     }
     /// <summary>
@@ -98,7 +117,7 @@ public partial class TypeEventSystem
         IRegisterations iRe = null;
         if (mTypeEvent.mTypeEventDict.TryGetValue(type, out iRe))
         {
-            (iRe as Registerations<T>).OnReceives(new T());
+            (iRe as Registerations<T>).Send(new T());
         }
     }
     /// <summary>
@@ -110,7 +129,7 @@ public partial class TypeEventSystem
         IRegisterations iRe = null;
         if (mTypeEvent.mTypeEventDict.TryGetValue(type, out iRe))
         {
-            (iRe as Registerations<T>).OnReceives(e);
+            (iRe as Registerations<T>).Send(e);
         }
     }
 

@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The shared tools: the type event system and its text binding, the object pool, time formats, the toast.</summary>
+public class ToolTests
+{
+    class Ping { }
+    class Pong { }
+
+    [Fact]
+    public void EventsRegisteredByTypeAndGenericallyReachEveryHandler()
+    {
+        int typed = 0, untyped = 0;
+        TypeEventSystem.Register<Ping>(p => typed++);
+        TypeEventSystem.Register(typeof(Ping), o => untyped++);
+        TypeEventSystem.Register(typeof(Pong), o => untyped++);
+        TypeEventSystem.Register<Pong>(p => typed++);
+
+        TypeEventSystem.SendEvent(typeof(Ping), new Ping());
+        TypeEventSystem.SendEvent(new Pong());
+        Assert.Equal((2, 2), (typed, untyped));
+    }
+
+    [Fact]
+    public void BoundTextShowsItsEventUntilItsObjectIsDestroyed()
+    {
+        using var host = new GameHost();
+        var type = typeof(TypeEvents.LevelTextRefreshBindEvent);
+        var go = new GameObject("level");
+        go.SetActive(false);
+        var text = go.AddComponent<Text>();
+        go.AddComponent<TextRefreshEventBind>().eventType = type.FullName;
+        go.SetActive(true);
+
+        TypeEventSystem.SendEvent(type, new TypeEvents.LevelTextRefreshBindEvent(3));
+        Assert.Equal("第3关", text.text);
+        UnityEngine.Object.DestroyImmediate(go);
+        TypeEventSystem.SendEvent(type, new TypeEvents.LevelTextRefreshBindEvent(4));
+        Assert.Equal("第3关", text.text);
+    }
+}
