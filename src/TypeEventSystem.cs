@@ -181,7 +181,7 @@ public class Tooltip
         go = GameObject.Instantiate(go, canvas);
         go.GetComponentInChildren<Text>().text = content;
         var seq= DOTween.Sequence();
-        seq.Insert(1, go.transform.DOLocalMoveY(go.transform.position.y + 100, 0.5f));
+        seq.Insert(1, go.transform.DOLocalMoveY(go.transform.localPosition.y + 100, 0.5f));
         seq.Append(go.GetComponent<CanvasGroup>().DOFade(0, 0.5f).OnComplete(() => { UnityEngine.Object.Destroy(go); }));
        
     }

@@ -40,4 +40,19 @@ public class ToolTests
         TypeEventSystem.SendEvent(type, new TypeEvents.LevelTextRefreshBindEvent(4));
         Assert.Equal("第3关", text.text);
     }
+
+    [Fact]
+    public void ToastRisesAHundredUnitsOnAScreenSpaceCanvas()
+    {
+        using var host = new GameHost();
+        host.Start();
+        // A screen-space canvas sits at the middle of the screen.
+        Engine.Find("UIRoot").transform.position = new Vector3(540, 960, 0);
+        Tooltip.ShowTooltip("余额不足");
+        var toast = Engine.Find("UIRoot/Tooltip(Clone)").transform;
+        float y = toast.localPosition.y;
+
+        Engine.Wait(1.7f);
+        Assert.Equal(y + 100, toast.localPosition.y, 1);
+    }
 }
