@@ -145,7 +145,7 @@ public static class Tool
     /// </summary>
     public static long ConvertDateTimeToLong(DateTime dateTime)
     {
-        DateTime dateTimeStart = new System.DateTime(1970, 1, 1, 0, 0, 0);
+        DateTime dateTimeStart = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)); // 当地时区
         TimeSpan toNow = dateTime.Subtract(dateTimeStart);
         return Convert.ToInt64(toNow.TotalSeconds);
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -39,6 +40,31 @@ public class ToolTests
         UnityEngine.Object.DestroyImmediate(go);
         TypeEventSystem.SendEvent(type, new TypeEvents.LevelTextRefreshBindEvent(4));
         Assert.Equal("第3关", text.text);
+    }
+
+    /// <summary>The process's time zone, as TimeZoneInfo and the TimeZone class that Tool uses read it.</summary>
+    static void SetZone(string zone)
+    {
+        Environment.SetEnvironmentVariable("TZ", zone);
+        TimeZoneInfo.ClearCachedData();
+        typeof(TimeZone).GetMethod("ResetTimeZone", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+    }
+
+    [Fact]
+    public void LocalTimeAndTimestampConvertBothWaysOutsideUtc()
+    {
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        SetZone("Asia/Shanghai");
+        try
+        {
+            var local = new DateTime(2024, 5, 1, 12, 0, 0);
+            Assert.Equal(1714536000, Tool.ConvertDateTimeToLong(local));
+            Assert.Equal(local, Tool.ConvertLongToDateTime(Tool.ConvertDateTimeToLong(local)));
+        }
+        finally
+        {
+            SetZone(zone);
+        }
     }
 
     [Fact]
