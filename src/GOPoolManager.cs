@@ -102,7 +102,7 @@ public class BaseGOPool
     /// <returns></returns>
     public GameObject Get(Vector3 posint, Transform panret, float lifetime)
     {
-     var go=   Get(posint,lifetime);
+     var go=   Get(posint,lifetime,panret);
         go.transform.SetParent(panret);
         return go;
     }

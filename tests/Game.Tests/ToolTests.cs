@@ -42,6 +42,21 @@ public class ToolTests
         Assert.Equal("第3关", text.text);
     }
 
+    [Fact]
+    public void PooledObjectGivenAParentSitsAtItsOrigin()
+    {
+        using var host = new GameHost();
+        var pool = UnityDoDesSingle<GOPoolManager>.Get.CreatGOPool<WeaponPool>("weapons");
+        pool.prefab = new GameObject("weapon");
+        var canvas = new GameObject("canvas").transform;
+        canvas.position = new Vector3(540, 960, 0);
+        canvas.localScale = new Vector3(2, 2, 2);
+
+        var go = pool.Get(Vector3.zero, canvas, 1);
+        Assert.Same(canvas, go.transform.parent);
+        Assert.True(go.transform.localPosition == Vector3.zero && go.transform.localScale == Vector3.one);
+    }
+
     /// <summary>The process's time zone, as TimeZoneInfo and the TimeZone class that Tool uses read it.</summary>
     static void SetZone(string zone)
     {
