@@ -13,8 +13,8 @@ public struct SecondsTime
     }
     public override string ToString()
     {
-        if (seconds.TotalDays > 0) { return String.Format("{0}", seconds.TotalDays); }
-        else { return String.Format("{0}:{1}", seconds.Seconds / 60, seconds.Seconds % 60); }
+        if (seconds.TotalDays >= 1) { return String.Format("{0}", seconds.TotalDays); }
+        else { return String.Format("{0}:{1}", (int)seconds.TotalMinutes, seconds.Seconds); }
     }
 }
 

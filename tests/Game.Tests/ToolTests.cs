@@ -83,6 +83,14 @@ public class ToolTests
     }
 
     [Fact]
+    public void SecondsTimeShowsMinutesAndSeconds()
+    {
+        var time = new SecondsTime();
+        time.SetSeconds(TimeSpan.FromSeconds(90));
+        Assert.Equal("1:30", time.ToString());
+    }
+
+    [Fact]
     public void ToastRisesAHundredUnitsOnAScreenSpaceCanvas()
     {
         using var host = new GameHost();
