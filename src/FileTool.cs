@@ -69,7 +69,7 @@ public class FileTool
                     return "file://" + Application.persistentDataPath;
                 case RuntimePlatform.IPhonePlayer:
                 case RuntimePlatform.Android:
-                    return 	Application.persistentDataPath;
+                    return 	"file://" + Application.persistentDataPath;
             }
             return "file://" + Application.persistentDataPath;
         }
