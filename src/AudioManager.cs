@@ -82,11 +82,11 @@ public class AudioManager : UnityDoDesSingle<AudioManager>
         audio.clip = clip;
         audio.spatialBlend = 0.4f;
         audio.volume = 1;
-        audio.Play();
+        audio.PlayDelayed(delaytime);
         audio.loop = false;
         audio.maxDistance = 0;
-        // The source goes back to the pool once the clip's length in seconds has passed.
-        StartCoroutine(Recycle(audio, clip.length));
+        // The source goes back to the pool once the delay and the clip's length in seconds have passed.
+        StartCoroutine(Recycle(audio, delaytime + clip.length));
 
     }
 

@@ -78,7 +78,7 @@ public class DateTimeTimer
         }
         else
         {
-            return secondsTime.ToString("hh\\:mm\\:ss");
+            return (secondsTime < TimeSpan.Zero ? TimeSpan.Zero : secondsTime).ToString("hh\\:mm\\:ss");
         }
     }
 

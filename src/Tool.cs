@@ -44,6 +44,7 @@ public static class Tool
         {
             var a = i.Split(',');
             Debug.Log(a.Length);
+            if (a.Length < 2) continue;
             sb.AppendLine(string.Format("[Remark(\"{0}\")]\n/// <summary>{1}\n///</summary>\n{2}, ", a[1], a[1], a[0]));
 
         }
@@ -65,7 +66,7 @@ public static class Tool
     /// </summary>
     public static string TimeConversion(float num)
     {
-        return string.Format("{0}:{1}", (int)((float)num / 60), ((float)num % 60).ToString("00"));
+        return string.Format("{0}:{1}", (int)((float)num / 60), ((int)num % 60).ToString("00"));
     }
 
     public static int GetAppSumNum()

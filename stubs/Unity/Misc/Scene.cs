@@ -87,6 +87,10 @@ namespace UnityEngine
         {
         }
 
+        public void PlayDelayed(float delay)
+        {
+        }
+
         public void Pause()
         {
         }

@@ -26,6 +26,7 @@ namespace Lorlaro.Selmedor.Utility
 			RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
 		
 			rng.GetBytes(randomBytes);
+			rng.Dispose();
 
 			uint randomResult = 0;
 
@@ -50,6 +51,7 @@ namespace Lorlaro.Selmedor.Utility
 			RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
 
 			rng.GetBytes(data);
+			rng.Dispose();
 
 			return BitConverter.ToInt64(data, 0).ToString();
 		}
