@@ -330,7 +330,7 @@ public class GameManager :MonoBehaviour
 
         // Example: 125 seconds gives "2:05". Minutes are truncated and seconds are padded to two
         // digits.
-        return string.Format("{0}:{1}", (int)(num / 60), (num % 60).ToString("00"));
+        return string.Format("{0}:{1}", (int)(num / 60), ((int)num % 60).ToString("00"));
     }
 
     #region 时间时间转换和回调函数

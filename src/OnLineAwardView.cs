@@ -125,7 +125,7 @@ public class OnLineAwardView :MonoBehaviour
     /// </summary>
     private string TimeConversion(float num)
     {
-        return string.Format("{0}:{1}", (int)(num / 60), (num % 60).ToString("00"));
+        return string.Format("{0}:{1}", (int)(num / 60), ((int)num % 60).ToString("00"));
     }
 
     /// <summary>

@@ -165,7 +165,7 @@ public class TaskGo : MonoBehaviour {
     private string TimeConversion(float num)
     {
         // For example, 125 gives "2:05".
-        return string.Format("{0}:{1}", (int)(num / 60), (num % 60).ToString("00"));
+        return string.Format("{0}:{1}", (int)(num / 60), ((int)num % 60).ToString("00"));
     }
 
     /// <summary>

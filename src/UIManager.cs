@@ -168,7 +168,7 @@ public class UIManager : UnityDoDesSingle<UIManager>
     private void ClearUI(BaseUI ui)
     {
         ui.Clear();
-        // The match is by GameObject name, and only against the top entry.
-        if (Stack.Count > 0 && Stack.Peek().name == ui.name) Stack.Pop();
+        // The match is by GameObject name, wherever the entry stands; the rest keep order.
+        Stack = new Stack<BaseUI>(Stack.Where(s => s.name != ui.name).Reverse());
     }
 }
