@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using com.example.game;
 using UnityEngine;
 using UnityEngine.UI;
@@ -63,7 +61,7 @@ public class AccountTests
 
         // The ID check cannot be reached at all: the form stays for another try.
         string served = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", NoOneListens());
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + FreePort());
         try { Engine.Tap(Check + "main/queren"); }
         finally { Environment.SetEnvironmentVariable("GAME_SERVER_URL", served); }
         Assert.True(Engine.Find(Check + "main").activeInHierarchy);
@@ -97,16 +95,6 @@ public class AccountTests
         return body + "10X98765432"[sum % 11];
     }
 
-    /// <summary>An address on this machine where nothing listens.</summary>
-    static string NoOneListens()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return "http://127.0.0.1:" + port;
-    }
-
     [Fact]
     public void ForcedUpdateDownloadsAndInstallsTheApk()
     {
@@ -130,7 +118,7 @@ public class AccountTests
     [Fact]
     public void ForcedUpdateWhoseDownloadFailsInstallsNothing()
     {
-        using var host = new GameHost(Config(new System.Text.Json.Nodes.JsonObject { ["needVersions"] = "1.0.0", ["DownLoadUrl"] = NoOneListens() + "/6666.apk" }));
+        using var host = new GameHost(Config(new System.Text.Json.Nodes.JsonObject { ["needVersions"] = "1.0.0", ["DownLoadUrl"] = "http://127.0.0.1:" + FreePort() + "/6666.apk" }));
         host.Start();
         Engine.Wait(15);
         int before = com.solrezo.install.Tool.InstalledApks.Count;

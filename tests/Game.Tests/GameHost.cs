@@ -57,10 +57,7 @@ public sealed class GameHost : IDisposable
     /// </summary>
     public static Process LaunchServer(string configFile, double? clockOffsetHours, out string url)
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = FreePort();
         var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
         info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "server", "GameServer.dll"));
         info.ArgumentList.Add(port.ToString());
@@ -71,6 +68,16 @@ public sealed class GameHost : IDisposable
         while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }
         url = "http://127.0.0.1:" + port;
         return process;
+    }
+
+    /// <summary>A loopback port where nothing listens.</summary>
+    public static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
     }
 
     static void StopServer()
